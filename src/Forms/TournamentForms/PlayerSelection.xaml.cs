@@ -1,0 +1,44 @@
+namespace PoolTournament2.Forms.TournamentForms {
+    using System;
+    using MahApps.Metro.Controls;
+    using System.Windows;
+    using System.Windows.Controls;
+
+    /// <summary>
+    ///     Interaction logic for PlayerSelection.xaml
+    /// </summary>
+    public partial class PlayerSelection : MetroWindow {
+        public PlayerSelection() {
+            InitializeComponent();
+        }
+
+        public Int64? SelectedPlayer { get; set; }
+
+        private void btnOK_Click(object sender, RoutedEventArgs e) {
+            if(Save()) {
+                // Hide rather than Close, so the caller can still read SelectedPlayer afterwards.
+                // Cancel also hides but leaves SelectedPlayer as it was.
+                Hide();
+            }
+        }
+
+        /// <summary>
+        /// Returns false and clears SelectedPlayer when nothing is selected, so the window stays
+        /// open.
+        /// </summary>
+        private bool Save() {
+            try {
+                SelectedPlayer = ((lstSelection.SelectedItem as ListViewItem).Tag as Int64?);
+            } catch {
+                SelectedPlayer = null;
+                return false;
+            }
+
+            return true;
+        }
+
+        private void btnCancel_Click(object sender, RoutedEventArgs e) {
+            Hide();
+        }
+    }
+}
