@@ -5,15 +5,18 @@ using System.Text;
 using PoolTournament2.Data;
 using PoolTournament2.Classes.Objects;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 
 using Microsoft.Win32;
 
 namespace PoolTournament2.Classes
 {
+    using MigraDoc = MigraDocCore;
+    using PdfSharp = PdfSharpCore;
+    using Table = MigraDocCore.DocumentObjectModel.Tables.Table;
     /// <summary>
     /// Builds printable PDF standings with MigraDoc, then draws the rotated column captions
     /// directly onto the rendered page with PDFsharp. Each public method returns an empty string
@@ -56,7 +59,7 @@ namespace PoolTournament2.Classes
                         MigraDoc.DocumentObjectModel.Document Doc = GenerateGroupResultDocument(Tournament.Name + " (" + Group.Name + ")", x.OrderBy(a => a.Item2.Place).ToList());
                         // The renderer has to run RenderDocument before PdfDocument exists. The
                         // vertical captions are then appended on top of the finished first page.
-                        PdfDocumentRenderer PdfRenderer = new PdfDocumentRenderer(true, PdfSharp.Pdf.PdfFontEmbedding.Default);
+                        PdfDocumentRenderer PdfRenderer = new PdfDocumentRenderer(true);
                         PdfRenderer.Document = Doc;
 
                         PdfRenderer.RenderDocument();
@@ -113,8 +116,8 @@ namespace PoolTournament2.Classes
                     if (SavePdfFile.ShowDialog() == true)
                     {
                         // Creates doucment and renders it.
-                        Document Doc = GenerateTournamentResultDocument(Tournament.Name + " (" + Tournament.Serie.Name + " / " + Tournament.Serie.Name + ")", Tournament.Results.OrderBy(a=> a.Place).ThenByDescending(a=> a.Points).ThenByDescending(a=> a.Ratio).ThenBy(a=> a.Player.Surname).ToList());
-                        PdfDocumentRenderer PdfRenderer = new PdfDocumentRenderer(true, PdfSharp.Pdf.PdfFontEmbedding.Default);
+                        Document Doc = GenerateTournamentResultDocument(Tournament.Name + " (" + Tournament.Serie.Name + " / " + Tournament.Season.Name + ")", Tournament.Results.OrderBy(a=> a.Place).ThenByDescending(a=> a.Points).ThenByDescending(a=> a.Ratio).ThenBy(a=> a.Player.Surname).ToList());
+                        PdfDocumentRenderer PdfRenderer = new PdfDocumentRenderer(true);
                         PdfRenderer.Document = Doc;
 
                         PdfRenderer.RenderDocument();
@@ -165,7 +168,7 @@ namespace PoolTournament2.Classes
                     // The title carries the export date, formatted with the current culture's
                     // short date pattern.
                     Document Doc = GenerateSeasonResultDocument(serie.Name + " (" + season.Name + ") " + Session.GetString("ST0000365") + " " + DateTime.Now.ToShortDateString(), seriesResult);
-                    PdfDocumentRenderer PdfRenderer = new PdfDocumentRenderer(true, PdfSharp.Pdf.PdfFontEmbedding.Default);
+                    PdfDocumentRenderer PdfRenderer = new PdfDocumentRenderer(true);
                     PdfRenderer.Document = Doc;
 
                     PdfRenderer.RenderDocument();
@@ -185,6 +188,120 @@ namespace PoolTournament2.Classes
             }
             return string.Empty;
         }
+        /// <summary>
+        /// Exports the score sheets of the tournament's open matches, one page per match, in the
+        /// groups whose FinalGroup flag equals FinalGroup (false = the group stage). With no such
+        /// match a message is returned before any dialog opens.
+        /// </summary>
+        public string PdfTournamentRecord(long TournamentID, bool FinalGroup)
+        {
+            using (var db = new PoolTournamentDataContext())
+            {
+                List<Match> Matches = db.Matches.Where(a => a.TournamentID == TournamentID
+                    && a.TournamentGroup != null && a.TournamentGroup.FinalGroup == FinalGroup
+                    && a.Status.Code != "D").OrderBy(a => a.Group).ThenBy(a => a.MatchNumber).ToList();
+
+                if (Matches.Count == 0)
+                {
+                    return Session.GetString("ST0000441");
+                }
+
+                SaveFileDialog SavePdfFile = new SaveFileDialog();
+                SavePdfFile.DefaultExt = ".pdf";
+                SavePdfFile.Filter = "PDF documents (.pdf)|*.pdf";
+
+                if (SavePdfFile.ShowDialog() == true)
+                {
+                    // Every sheet is a one-section document; the sections after the first are
+                    // copied into the first document, so each match starts on its own page.
+                    Document Doc = null;
+                    foreach (Match Match in Matches)
+                    {
+                        Document MatchDoc = GenerateMatchRecord(Match);
+                        if (Doc == null)
+                        {
+                            Doc = MatchDoc;
+                        }
+                        else
+                        {
+                            Doc.Add(MatchDoc.Sections[0].Clone());
+                        }
+                    }
+
+                    PdfDocumentRenderer PdfRenderer = new PdfDocumentRenderer(true);
+                    PdfRenderer.Document = Doc;
+
+                    PdfRenderer.RenderDocument();
+
+                    try
+                    {
+                        PdfRenderer.Save(SavePdfFile.FileName);
+                        System.Diagnostics.Process.Start(SavePdfFile.FileName);
+                    }
+                    catch (Exception ex)
+                    {
+                        return ex.Message;
+                    }
+                }
+            }
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Exports the score sheet of one match. If the match ID does not exist, no dialog is shown
+        /// and an empty string is returned, the same result as a cancel.
+        /// </summary>
+        public string PdfMatchRecord(long MatchID)
+        {
+            using (var db = new PoolTournamentDataContext())
+            {
+                Match Match = db.Matches.Where(a => a.ID == MatchID).SingleOrDefault();
+                if (Match != null)
+                {
+                    SaveFileDialog SavePdfFile = new SaveFileDialog();
+                    SavePdfFile.DefaultExt = ".pdf";
+                    SavePdfFile.Filter = "PDF documents (.pdf)|*.pdf";
+
+                    if (SavePdfFile.ShowDialog() == true)
+                    {
+                        Document Doc = GenerateMatchRecord(Match);
+                        PdfDocumentRenderer PdfRenderer = new PdfDocumentRenderer(true);
+                        PdfRenderer.Document = Doc;
+
+                        PdfRenderer.RenderDocument();
+
+                        try
+                        {
+                            PdfRenderer.Save(SavePdfFile.FileName);
+                            System.Diagnostics.Process.Start(SavePdfFile.FileName);
+                        }
+                        catch (Exception ex)
+                        {
+                            return ex.Message;
+                        }
+                    }
+                }
+            }
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Score sheet of one match. A match without a table prints table 0, and an empty player
+        /// slot prints empty name and club boxes.
+        /// </summary>
+        private Document GenerateMatchRecord(Match Match)
+        {
+            return GenerateMatchRecordDocument(Match.Tournament.Name,
+                Match.Table != null ? Match.Table.Number : 0,
+                Match.MatchNumber,
+                Match.Group,
+                Match.Target,
+                Match.PlayerOne != null ? Match.PlayerOne.ShortName : "",
+                Match.PlayerOne != null && Match.PlayerOne.Club != null ? Match.PlayerOne.Club.Name : "",
+                Match.PlayerTwo != null ? Match.PlayerTwo.ShortName : "",
+                Match.PlayerTwo != null && Match.PlayerTwo.Club != null ? Match.PlayerTwo.Club.Name : "");
+        }
+
         /// <summary>
         /// Sets the document properties and draws the eleven rotated captions of the season table.
         /// Each x value, in millimetres, lies about 3 mm inside a column. With the 7 mm left margin

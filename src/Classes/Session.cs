@@ -76,6 +76,24 @@ namespace PoolTournament2.Classes
             return true;
         }
         /// <summary>
+        /// Fills the translation table for the language with that code. A code with no
+        /// translation in that language gets its default text.
+        /// </summary>
+        public static void LoadLanguage(string LanguageCode)
+        {
+            using (var db = new PoolTournamentDataContext())
+            {
+                var Translations = (from a in db.LanguageStrings where a.Language.Code == LanguageCode select a).ToDictionary(a => a.StringCodeID, a => a.Translation);
+                DictLanguage = new Dictionary<string, string>();
+                foreach (var Code in db.StringCodes.ToList())
+                {
+                    string Translation;
+                    Translations.TryGetValue(Code.ID, out Translation);
+                    DictLanguage[Code.Code] = string.IsNullOrEmpty(Translation) ? Code.DefaultString : Translation;
+                }
+            }
+        }
+        /// <summary>
         /// Looks up a translation by code. An unknown code, or one mapped to an empty string,
         /// returns the code itself, so untranslated texts stay visible as their code.
         /// </summary>
@@ -134,10 +152,10 @@ namespace PoolTournament2.Classes
                     {
                         (oItem as GroupBox).Header = GetString((oItem as GroupBox).Header.ToString().Replace("TRANS:", ""));
                     }
-                    if (oItem is ListView)
+                    if (oItem is ListView && (oItem as ListView).View is GridView)
                     {
-                        // Assumes the ListView's View is a GridView; any other view gives a null
-                        // here and throws.
+                        // Only a GridView has column headers; a ListView with another view, or
+                        // with none, is skipped.
                         foreach (GridViewColumn oColumn in ((oItem as ListView).View as GridView).Columns)
                         {
                             if (oColumn.Header.ToString().StartsWith("TRANS:"))
@@ -306,6 +324,35 @@ namespace PoolTournament2.Classes
                 i++;
             }
             L = L.OrderBy(a => a.Place).ToList();
+            return L;
+        }
+        /// <summary>
+        /// Builds the standing of one tournament from its results, in the order of its Results
+        /// tab (place, points, ratio, wins). Each player is listed once with places 1, 2, 3 …
+        /// Returns an empty list when there are no results.
+        /// </summary>
+        public static List<SerieResult> EvaluateTournament(long TournamentID)
+        {
+            List<SerieResult> L = new List<SerieResult>();
+            using (var db = new PoolTournamentDataContext())
+            {
+                var Results = db.Results.Where(a => a.TournamentID == TournamentID).ToList().OrderBy(a => a.Place).ThenByDescending(a => a.Points).ThenByDescending(a => a.Ratio).ThenByDescending(a => a.Wins);
+                foreach (var res in Results)
+                {
+                    if (L.Any(a => a.PlayerID == res.PlayerID)) { continue; }
+                    SerieResult PlayerResult = new SerieResult();
+                    PlayerResult.PlayerID = res.PlayerID;
+                    PlayerResult.Name = res.Player.FullName;
+                    PlayerResult.Tournaments = 1;
+                    PlayerResult.Matches = res.Matches;
+                    PlayerResult.Wins = res.Wins;
+                    PlayerResult.Loses = res.Loses;
+                    PlayerResult.Points = res.Points;
+                    PlayerResult.Lowest = res.Points;
+                    PlayerResult.Place = L.Count + 1;
+                    L.Add(PlayerResult);
+                }
+            }
             return L;
         }
     }

@@ -31,7 +31,7 @@ namespace PoolTournament2.Data
         public Boolean IsAdmin;
 
         private EntitySet<Right> _rights = null;
-        [Association(Storage = "_rights", ThisKey = "ID", OtherKey = "AccountID")]
+        [Association(Name = "Account_Right", Storage = "_rights", ThisKey = "ID", OtherKey = "AccountID")]
         public EntitySet<PoolTournament2.Data.Right> Rights
         {
             get { return this._rights; }

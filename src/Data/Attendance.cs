@@ -36,7 +36,7 @@ namespace PoolTournament2.Data
 
         #region "associations"
 
-        [Association(Storage = "_player", OtherKey = "ID", ThisKey = "PlayerID", IsForeignKey = true)]
+        [Association(Name = "Player_Attendance", Storage = "_player", OtherKey = "ID", ThisKey = "PlayerID", IsForeignKey = true)]
         public Player Player
         {
             get { return this._player.Entity; }
@@ -65,7 +65,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_tournament", OtherKey = "ID", ThisKey = "TournamentID", IsForeignKey = true)]
+        [Association(Name = "Tournament_Attendance", Storage = "_tournament", OtherKey = "ID", ThisKey = "TournamentID", IsForeignKey = true)]
         public Tournament Tournament
         {
             get { return this._tournament.Entity; }
@@ -94,7 +94,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_tournamentpayment", OtherKey = "ID", ThisKey = "TournamentPaymentID", IsForeignKey = true)]
+        [Association(Name = "TournamentPayment_Attendance", Storage = "_tournamentpayment", OtherKey = "ID", ThisKey = "TournamentPaymentID", IsForeignKey = true)]
         public TournamentPayment TournamentPayment
         {
             get { return this._tournamentpayment.Entity; }

@@ -35,7 +35,7 @@ namespace PoolTournament2.Data
 
         #region "associations"
 
-        [Association(Storage = "_boundaryType", OtherKey = "ID", ThisKey = "NationalLeagueID", IsForeignKey = true)]
+        [Association(Name = "BoundaryType_Boundary", Storage = "_boundaryType", OtherKey = "ID", ThisKey = "NationalLeagueID", IsForeignKey = true)]
         public BoundaryType BoundaryType
         {
             get { return this._boundaryType.Entity; }
@@ -62,7 +62,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_nationalLeague", OtherKey = "ID", ThisKey = "NationalLeagueID", IsForeignKey = true)]
+        [Association(Name = "NationalLeague_Boundary", Storage = "_nationalLeague", OtherKey = "ID", ThisKey = "NationalLeagueID", IsForeignKey = true)]
         public NationalLeague NationalLeague
         {
             get { return this._nationalLeague.Entity; }

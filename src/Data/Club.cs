@@ -30,7 +30,7 @@ namespace PoolTournament2.Data
 
             #region "Country"
 
-                [Association(Storage = "_country", OtherKey = "ID", ThisKey = "CountryID", IsForeignKey = true)]
+                [Association(Name = "Country_Club", Storage = "_country", OtherKey = "ID", ThisKey = "CountryID", IsForeignKey = true)]
                 public Country Country
                 {
                     get { return this._country.Entity; }
@@ -63,7 +63,7 @@ namespace PoolTournament2.Data
 
             private EntitySet<Player> _players = null;
 
-            [Association(Storage = "_players", OtherKey = "ClubID", ThisKey = "ID")]
+            [Association(Name = "Club_Player", Storage = "_players", OtherKey = "ClubID", ThisKey = "ID")]
             public EntitySet<Player> Players
             {
                 get { return this._players; }

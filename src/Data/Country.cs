@@ -33,7 +33,7 @@ namespace PoolTournament2.Data
 
                 private EntitySet<Club> _clubs = null;
 
-                [Association(Storage = "_clubs", OtherKey = "CountryID", ThisKey = "ID")]
+                [Association(Name = "Country_Club", Storage = "_clubs", OtherKey = "CountryID", ThisKey = "ID")]
                 public EntitySet<Club> Clubs
                 {
                     get { return this._clubs; }
@@ -56,7 +56,7 @@ namespace PoolTournament2.Data
 
             private EntitySet<Hall> _halls = null;
 
-                [Association(Storage = "_halls", OtherKey = "CountryID", ThisKey = "ID")]
+                [Association(Name = "Country_Hall", Storage = "_halls", OtherKey = "CountryID", ThisKey = "ID")]
                 public EntitySet<Hall> Halls
                 {
                     get { return this._halls; }

@@ -32,7 +32,7 @@ namespace PoolTournament2.Data
 
             private EntitySet<Tournament> _tournaments;
 
-            [Association(Storage = "_tournaments", OtherKey = "DisciplineID", ThisKey = "ID")]
+            [Association(Name = "Discipline_Tournament", Storage = "_tournaments", OtherKey = "DisciplineID", ThisKey = "ID")]
             public EntitySet<Tournament> Tournaments
             {
                 get { return this._tournaments; }

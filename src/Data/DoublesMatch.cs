@@ -144,7 +144,7 @@ namespace PoolTournament2.Data
 
 		private EntityRef<TournamentGroup> _tournamentgroup;
 		
-		[Association(Storage="_tournamentgroup", ThisKey="TournamentGroupID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="TournamentGroup_DoublesMatch", Storage="_tournamentgroup", ThisKey="TournamentGroupID", OtherKey="ID", IsForeignKey=true)]
 		public TournamentGroup TournamentGroup
 		{
 			get
@@ -183,7 +183,7 @@ namespace PoolTournament2.Data
 		/// This side only sets the reference and the key. Player's collections are not touched
 		/// here, so the reverse lists are only refreshed on reload.
 		/// </summary>
-		[Association(Storage="_playerOne1", ThisKey="PlayerOne1ID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Player_DoublesMatchPlayerOne1", Storage="_playerOne1", ThisKey="PlayerOne1ID", OtherKey="ID", IsForeignKey=true)]
 		public Player PlayerOne1
 		{
 			get
@@ -213,7 +213,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[Association(Storage="_playerOne2", ThisKey="PlayerOne2ID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Player_DoublesMatchPlayerOne2", Storage="_playerOne2", ThisKey="PlayerOne2ID", OtherKey="ID", IsForeignKey=true)]
 		public Player PlayerOne2
 		{
 			get
@@ -243,7 +243,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[Association(Storage="_playerTwo1", ThisKey="PlayerTwo1ID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Player_DoublesMatchPlayerTwo1", Storage="_playerTwo1", ThisKey="PlayerTwo1ID", OtherKey="ID", IsForeignKey=true)]
 		public Player PlayerTwo1
 		{
 			get
@@ -273,7 +273,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[Association(Storage="_playerTwo2", ThisKey="PlayerTwo2ID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Player_DoublesMatchPlayerTwo2", Storage="_playerTwo2", ThisKey="PlayerTwo2ID", OtherKey="ID", IsForeignKey=true)]
 		public Player PlayerTwo2
 		{
 			get
@@ -303,7 +303,7 @@ namespace PoolTournament2.Data
 			}
 		}
 
-		[Association(Storage="_teammatch", ThisKey="TeamMatchID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="TeamMatch_DoublesMatch", Storage="_teammatch", ThisKey="TeamMatchID", OtherKey="ID", IsForeignKey=true)]
 		public TeamMatch TeamMatch
 		{
 			get
@@ -333,7 +333,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[Association(Storage="_discipline", ThisKey="DisciplineID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Discipline_DoublesMatch", Storage="_discipline", ThisKey="DisciplineID", OtherKey="ID", IsForeignKey=true)]
 		public Discipline Discipline
 		{
 			get
@@ -363,7 +363,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[Association(Storage="_status", ThisKey="StatusID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Status_DoublesMatch", Storage="_status", ThisKey="StatusID", OtherKey="ID", IsForeignKey=true)]
 		public Status Status
 		{
 			get
@@ -395,7 +395,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[Association(Storage="_table", ThisKey="TableID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Table_DoublesMatch", Storage="_table", ThisKey="TableID", OtherKey="ID", IsForeignKey=true)]
 		public Table Table
 		{
 			get
@@ -425,7 +425,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[Association(Storage="_playeronefrommatch", ThisKey="PlayerOneFromMatchID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Match_DoublesMatchPlayerOneFromMatch", Storage="_playeronefrommatch", ThisKey="PlayerOneFromMatchID", OtherKey="ID", IsForeignKey=true)]
 		public Match PlayerOneFromMatch
 		{
 			get
@@ -455,7 +455,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[Association(Storage="_playertwofrommatch", ThisKey="PlayerTwoFromMatchID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Match_DoublesMatchPlayerTwoFromMatch", Storage="_playertwofrommatch", ThisKey="PlayerTwoFromMatchID", OtherKey="ID", IsForeignKey=true)]
 		public Match PlayerTwoFromMatch
 		{
 			get
@@ -489,7 +489,7 @@ namespace PoolTournament2.Data
 		/// Tournament is the only association here that also keeps the other side in sync, through
 		/// Tournament.DoublesMatches.
 		/// </summary>
-		[Association(Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Tournament_DoublesMatch", Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
 		public Tournament Tournament
 		{
 			get

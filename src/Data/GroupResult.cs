@@ -50,7 +50,7 @@ namespace PoolTournament2.Data
 		
 		private EntityRef<Tournament> _tournament;
 		
-		[Association(Storage="_player", ThisKey="PlayerID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Player_GroupResult", Storage="_player", ThisKey="PlayerID", OtherKey="ID", IsForeignKey=true)]
 		public Player Player
 		{
 			get
@@ -65,7 +65,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[Association(Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
+		[Association(Name="Tournament_GroupResult", Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
 		public Tournament Tournament
 		{
 			get

@@ -84,7 +84,7 @@ namespace PoolTournament2.Data
         /// <summary>
         /// Only the reference and CountryID are updated. Country's own collections are not changed.
         /// </summary>
-        [Association(Storage = "_country", ThisKey = "CountryID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Country_Hall", Storage = "_country", ThisKey = "CountryID", OtherKey = "ID", IsForeignKey = true)]
         public Country Country
         {
             get
@@ -120,7 +120,7 @@ namespace PoolTournament2.Data
         /// Assign replaces the whole contents. Items that are dropped go through DetachTournament,
         /// and new ones go through AttachTournament.
         /// </summary>
-        [Association(Storage = "_tournaments", ThisKey = "ID", OtherKey = "HallID")]
+        [Association(Name = "Hall_Tournament", Storage = "_tournaments", ThisKey = "ID", OtherKey = "HallID")]
         public System.Data.Linq.EntitySet<Tournament> Tournaments
         {
             get
@@ -133,7 +133,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_templates", ThisKey = "ID", OtherKey = "HallID")]
+        [Association(Name = "Hall_Template", Storage = "_templates", ThisKey = "ID", OtherKey = "HallID")]
         public System.Data.Linq.EntitySet<Template> Templates
         {
             get
@@ -146,7 +146,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_tables", ThisKey = "ID", OtherKey = "HallID")]
+        [Association(Name = "Hall_Table", Storage = "_tables", ThisKey = "ID", OtherKey = "HallID")]
         public System.Data.Linq.EntitySet<Table> Tables
         {
             get
@@ -159,7 +159,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_rights", ThisKey = "ID", OtherKey = "HallID")]
+        [Association(Name = "Hall_Right", Storage = "_rights", ThisKey = "ID", OtherKey = "HallID")]
         public System.Data.Linq.EntitySet<Right> Rights
         {
             get
@@ -172,7 +172,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_series", ThisKey = "ID", OtherKey = "HallID")]
+        [Association(Name = "Hall_Serie", Storage = "_series", ThisKey = "ID", OtherKey = "HallID")]
         public System.Data.Linq.EntitySet<Serie> Series
         {
             get

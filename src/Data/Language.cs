@@ -30,7 +30,7 @@ namespace PoolTournament2.Data
         _languageStrings=new System.Data.Linq.EntitySet<LanguageString>(new System.Action<LanguageString>(this.AttachLanguageString), new System.Action<LanguageString>(this.DetachLanguageString));
         }
 
-        [Association(Storage = "_languageStrings", ThisKey = "ID", OtherKey = "LanguageID")]
+        [Association(Name = "Language_LanguageString", Storage = "_languageStrings", ThisKey = "ID", OtherKey = "LanguageID")]
 public System.Data.Linq.EntitySet<LanguageString> LanguageStrings
       {
         get

@@ -42,7 +42,7 @@ namespace PoolTournament2.Data
         }
 
 
-[Association(Storage = "_language", ThisKey = "LanguageID", OtherKey = "ID", IsForeignKey = true)]
+[Association(Name = "Language_LanguageString", Storage = "_language", ThisKey = "LanguageID", OtherKey = "ID", IsForeignKey = true)]
 public Language Language
     {
         get
@@ -79,7 +79,7 @@ public Language Language
         }
     }
 
-[Association(Storage = "_stringCode", ThisKey = "StringCodeID", OtherKey = "ID", IsForeignKey = true)]
+[Association(Name = "StringCode_LanguageString", Storage = "_stringCode", ThisKey = "StringCodeID", OtherKey = "ID", IsForeignKey = true)]
 public StringCode StringCode
     {
         get

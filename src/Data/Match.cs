@@ -132,7 +132,7 @@ namespace PoolTournament2.Data
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="tournamentgroupid", CanBeNull = true, UpdateCheck=global::System.Data.Linq.Mapping.UpdateCheck.Never)]
 		public System.Nullable<long> TournamentGroupID;
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_tournamentgroup", ThisKey="TournamentGroupID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TournamentGroup_Match", Storage="_tournamentgroup", ThisKey="TournamentGroupID", OtherKey="ID", IsForeignKey=true)]
 		public TournamentGroup TournamentGroup
 		{
 			get
@@ -170,7 +170,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_playerOne", ThisKey="PlayerOneID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Player_MatchPlayerOne", Storage="_playerOne", ThisKey="PlayerOneID", OtherKey="ID", IsForeignKey=true)]
 		public Player PlayerOne
 		{
 			get
@@ -203,7 +203,7 @@ namespace PoolTournament2.Data
 			}
 		}
 
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_teammatch", ThisKey="TeamMatchID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TeamMatch_Match", Storage="_teammatch", ThisKey="TeamMatchID", OtherKey="ID", IsForeignKey=true)]
 		public TeamMatch TeamMatch
 		{
 			get
@@ -233,7 +233,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_discipline", ThisKey="DisciplineID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Discipline_Match", Storage="_discipline", ThisKey="DisciplineID", OtherKey="ID", IsForeignKey=true)]
 		public Discipline Discipline
 		{
 			get
@@ -263,7 +263,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_playerTwo", ThisKey="PlayerTwoID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Player_MatchPlayerTwo", Storage="_playerTwo", ThisKey="PlayerTwoID", OtherKey="ID", IsForeignKey=true)]
 		public Player PlayerTwo
 		{
 			get
@@ -293,7 +293,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_status", ThisKey="StatusID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Status_Match", Storage="_status", ThisKey="StatusID", OtherKey="ID", IsForeignKey=true)]
 		public Status Status
 		{
 			get
@@ -326,7 +326,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_table", ThisKey="TableID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Table_Match", Storage="_table", ThisKey="TableID", OtherKey="ID", IsForeignKey=true)]
 		public Table Table
 		{
 			get
@@ -360,7 +360,7 @@ namespace PoolTournament2.Data
 		/// This is a self-reference to the match linked through PlayerOneFromMatchID. Setting it
 		/// does not touch that match's own fields.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_playeronefrommatch", ThisKey="PlayerOneFromMatchID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Match_MatchPlayerOneFromMatch", Storage="_playeronefrommatch", ThisKey="PlayerOneFromMatchID", OtherKey="ID", IsForeignKey=true)]
 		public Match PlayerOneFromMatch
 		{
 			get
@@ -393,7 +393,7 @@ namespace PoolTournament2.Data
 		/// <summary>
 		/// The same as PlayerOneFromMatch, for the second player slot.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_playertwofrommatch", ThisKey="PlayerTwoFromMatchID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Match_MatchPlayerTwoFromMatch", Storage="_playertwofrommatch", ThisKey="PlayerTwoFromMatchID", OtherKey="ID", IsForeignKey=true)]
 		public Match PlayerTwoFromMatch
 		{
 			get
@@ -426,7 +426,7 @@ namespace PoolTournament2.Data
 		/// <summary>
 		/// TournamentID is non-null, so clearing this reference writes 0 into a required key.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Tournament_Match", Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
 		public Tournament Tournament
 		{
 			get

@@ -46,7 +46,7 @@ namespace PoolTournament2.Data
 			this._nationalLeagueResults = new EntitySet<NationalLeagueResult>(this.AttachNationalLeagueResult, this.DetachNationalLeagueResult);
 		}
 
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_country", ThisKey="CountryID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Country_NationalLeague", Storage="_country", ThisKey="CountryID", OtherKey="ID", IsForeignKey=true)]
 		public Country Country
 		{
 			get
@@ -78,7 +78,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_nationalLeagueResults", ThisKey="ID", OtherKey="NationalLeagueID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="NationalLeague_NationalLeagueResult", Storage="_nationalLeagueResults", ThisKey="ID", OtherKey="NationalLeagueID")]
 		public EntitySet<NationalLeagueResult> NationalLeagueResults
 		{
 			get

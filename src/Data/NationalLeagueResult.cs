@@ -40,7 +40,7 @@ namespace PoolTournament2.Data
 		{
 		}
 
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_nationalLeague", ThisKey="NationalLeagueID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="NationalLeague_NationalLeagueResult", Storage="_nationalLeague", ThisKey="NationalLeagueID", OtherKey="ID", IsForeignKey=true)]
 		public NationalLeague NationalLeague
 		{
 			get
@@ -74,7 +74,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_player", ThisKey="PlayerID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Player_NationalLeagueResult", Storage="_player", ThisKey="PlayerID", OtherKey="ID", IsForeignKey=true)]
 		public Player Player
 		{
 			get
@@ -106,7 +106,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Tournament_NationalLeagueResult", Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
 		public Tournament Tournament
 		{
 			get

@@ -52,7 +52,7 @@ namespace PoolTournament2.Data
 			_attendances = null;
 		}
 
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_club", ThisKey="ClubID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Club_Player", Storage="_club", ThisKey="ClubID", OtherKey="ID", IsForeignKey=true)]
 		public Club Club
 		{
 			get
@@ -84,7 +84,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_nationalLeagueResults", ThisKey="ID", OtherKey="PlayerID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Player_NationalLeagueResult", Storage="_nationalLeagueResults", ThisKey="ID", OtherKey="PlayerID")]
 		public EntitySet<NationalLeagueResult> NationalLeagueResults
 		{
 			get
@@ -97,7 +97,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_results", ThisKey="ID", OtherKey="PlayerID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Player_Result", Storage="_results", ThisKey="ID", OtherKey="PlayerID")]
 		public EntitySet<Result> Results
 		{
 			get
@@ -110,7 +110,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_attendances", ThisKey="ID", OtherKey="PlayerID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Player_Attendance", Storage="_attendances", ThisKey="ID", OtherKey="PlayerID")]
 		public EntitySet<Attendance> Attendances
 		{
 			get

@@ -39,7 +39,7 @@ namespace PoolTournament2.Data
         /// Linked to the player's Results set, so a result always sits in the collection of the
         /// player it points to.
         /// </summary>
-        [Association(Storage = "_player", ThisKey = "PlayerID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Player_Result", Storage = "_player", ThisKey = "PlayerID", OtherKey = "ID", IsForeignKey = true)]
         public Player Player
         {
             get
@@ -81,7 +81,7 @@ namespace PoolTournament2.Data
         /// <summary>
         /// TournamentID is nullable, but a null tournament still writes 0 rather than null.
         /// </summary>
-        [Association(Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Tournament_Result", Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
         public Tournament Tournament
         {
             get

@@ -20,7 +20,7 @@ namespace PoolTournament2.Data
         [Column(CanBeNull = false, UpdateCheck = UpdateCheck.Never, Name = "hallid")]
         public long HallID;
         private EntityRef<Hall> _hall = new EntityRef<Hall>();
-        [Association(Storage = "_hall", ThisKey = "HallID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Hall_Right", Storage = "_hall", ThisKey = "HallID", OtherKey = "ID", IsForeignKey = true)]
         public Hall Hall
         {
             get
@@ -56,7 +56,7 @@ namespace PoolTournament2.Data
         [Column(CanBeNull = false, UpdateCheck = UpdateCheck.Never, Name = "accountid")]
         public long AccountID;
         private EntityRef<Account> _account = new EntityRef<Account>();
-        [Association(Storage = "_account", ThisKey = "AccountID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Account_Right", Storage = "_account", ThisKey = "AccountID", OtherKey = "ID", IsForeignKey = true)]
         public Account Account
         {
             get

@@ -33,7 +33,7 @@ namespace PoolTournament2.Data
         /// <summary>
         /// One-way link: the hall keeps no list of its series, so only HallID changes here.
         /// </summary>
-        [Association(Storage = "_hall", ThisKey = "HallID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Hall_Serie", Storage = "_hall", ThisKey = "HallID", OtherKey = "ID", IsForeignKey = true)]
         public Hall Hall
         {
             get

@@ -25,9 +25,9 @@ namespace PoolTournament2.Data
         public string DefaultString;
 
         /// <summary>
-        /// Children are matched on their LanguageID column against this ID.
+        /// Children are matched on their StringCodeID column against this ID.
         /// </summary>
-        [Association(Storage = "_languageStrings", ThisKey = "ID", OtherKey = "LanguageID")]
+        [Association(Name = "StringCode_LanguageString", Storage = "_languageStrings", ThisKey = "ID", OtherKey = "StringCodeID")]
         public EntitySet<LanguageString> LanguageStrings
         {
             get { return _languageStrings; }

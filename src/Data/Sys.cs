@@ -42,7 +42,7 @@ namespace PoolTournament2.Data
         [Column(CanBeNull = true, Name = "parentsystemid")]
         public long? ParentSysID;
         private EntityRef<Sys> _parentsystem = new EntityRef<Sys>();
-        [Association(Storage = "_parentsystem", ThisKey = "ParentSysID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Sys_ChildSys", Storage = "_parentsystem", ThisKey = "ParentSysID", OtherKey = "ID", IsForeignKey = true)]
         public Sys ParentSys 
         {
             get
@@ -67,7 +67,7 @@ namespace PoolTournament2.Data
         public string TranslationString;
 
         private EntitySet<Sys> _childsystems;
-        [Association(Storage = "_childsystems", ThisKey = "ID", OtherKey = "ParentSysID", IsForeignKey = true)]
+        [Association(Name = "Sys_ChildSys", Storage = "_childsystems", ThisKey = "ID", OtherKey = "ParentSysID")]
         public EntitySet<Sys> ChildSystems
         {
             get { return _childsystems; }

@@ -42,7 +42,7 @@ namespace PoolTournament2.Data
         /// <summary>
         /// One-way link to the hall; only HallID follows the reference.
         /// </summary>
-        [Association(Storage = "_hall", ThisKey = "HallID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Hall_Table", Storage = "_hall", ThisKey = "HallID", OtherKey = "ID", IsForeignKey = true)]
         public Hall Hall
         {
             get

@@ -35,7 +35,7 @@ namespace PoolTournament2.Data
         /// Left as the default value, so the reference starts with nothing loaded or assigned.
         /// </summary>
         private EntityRef<Country> _country; 
-        [Association(Storage = "_country", ThisKey = "CountryID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Country_Team", Storage = "_country", ThisKey = "CountryID", OtherKey = "ID", IsForeignKey = true)]
         public Country Country
         {
             get
@@ -70,7 +70,7 @@ namespace PoolTournament2.Data
         /// <summary>
         /// Lists are matched on their TeamID against this team's ID.
         /// </summary>
-        [Association(Storage = "_teamlists", ThisKey = "ID", OtherKey = "TeamID")]
+        [Association(Name = "Team_TeamList", Storage = "_teamlists", ThisKey = "ID", OtherKey = "TeamID")]
         public EntitySet<TeamList> TeamLists
         {
             get { return _teamlists; }

@@ -39,7 +39,7 @@ namespace PoolTournament2.Data
         /// Each side keeps the other in step: this setter adds or removes the row in
         /// TeamList.TeamAttendances.
         /// </summary>
-        [Association(Storage = "_teamlist", ThisKey = "TeamListID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "TeamList_TeamAttendance", Storage = "_teamlist", ThisKey = "TeamListID", OtherKey = "ID", IsForeignKey = true)]
         public TeamList TeamList
         {
             get
@@ -78,7 +78,7 @@ namespace PoolTournament2.Data
         }
 
         private EntityRef<Tournament> _tournament;
-        [Association(Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Tournament_TeamAttendance", Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
         public Tournament Tournament
         {
             get
@@ -112,7 +112,7 @@ namespace PoolTournament2.Data
         }
 
         private EntityRef<TournamentPayment> _tournamentpayment;
-        [Association(Storage = "_tournamentpayment", ThisKey = "TournamentPaymentID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "TournamentPayment_TeamAttendance", Storage = "_tournamentpayment", ThisKey = "TournamentPaymentID", OtherKey = "ID", IsForeignKey = true)]
         public TournamentPayment TournamentPayment
         {
             get

@@ -22,7 +22,7 @@ namespace PoolTournament2.Data
         [Column(CanBeNull = false, UpdateCheck = UpdateCheck.Never, Name = "teamid")]
         public long? TeamID;
         private EntityRef<Team> _team = new EntityRef<Team>();
-        [Association(Storage = "_team", ThisKey = "TeamID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Team_TeamList", Storage = "_team", ThisKey = "TeamID", OtherKey = "ID", IsForeignKey = true)]
         public Team Team
         {
             get
@@ -56,7 +56,7 @@ namespace PoolTournament2.Data
         public bool Active;
 
         private EntitySet<TeamListMember> _teamlistmembers;
-        [Association(Storage = "_teamlistmembers", ThisKey = "ID", OtherKey = "TeamListID")]
+        [Association(Name = "TeamList_TeamListMember", Storage = "_teamlistmembers", ThisKey = "ID", OtherKey = "TeamListID")]
         public EntitySet<TeamListMember> TeamListMembers
         {
             get { return _teamlistmembers; }
@@ -64,7 +64,7 @@ namespace PoolTournament2.Data
         }
 
         private EntitySet<TeamAttendance> _teamattendances;
-        [Association(Storage = "_teamattendances", ThisKey = "ID", OtherKey = "TeamListID", IsForeignKey = true)]
+        [Association(Name = "TeamList_TeamAttendance", Storage = "_teamattendances", ThisKey = "ID", OtherKey = "TeamListID")]
         public EntitySet<TeamAttendance> TeamAttendances
         {
             get { return _teamattendances; }
@@ -72,7 +72,7 @@ namespace PoolTournament2.Data
         }
 
         private EntitySet<TeamResult> _teamresults;
-        [Association(Storage = "_teamresults", ThisKey = "ID", OtherKey = "TeamListID", IsForeignKey = true)]
+        [Association(Name = "TeamList_TeamResult", Storage = "_teamresults", ThisKey = "ID", OtherKey = "TeamListID")]
         public EntitySet<TeamResult> TeamResults
         {
             get { return _teamresults; }

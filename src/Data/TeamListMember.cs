@@ -28,7 +28,7 @@ namespace PoolTournament2.Data
         /// One-way from the member's side: this setter does not touch TeamList.TeamListMembers. The
         /// list's attach callback is the part that calls it.
         /// </summary>
-        [Association(Storage = "_teamlist", ThisKey = "TeamListID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "TeamList_TeamListMember", Storage = "_teamlist", ThisKey = "TeamListID", OtherKey = "ID", IsForeignKey = true)]
         public TeamList TeamList
         {
             get
@@ -66,7 +66,7 @@ namespace PoolTournament2.Data
         /// <summary>
         /// Only PlayerID follows the reference; the player keeps no roster list here.
         /// </summary>
-        [Association(Storage = "_player", ThisKey = "PlayerID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Player_TeamListMember", Storage = "_player", ThisKey = "PlayerID", OtherKey = "ID", IsForeignKey = true)]
         public Player Player
         {
             get

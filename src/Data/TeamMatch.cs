@@ -96,7 +96,7 @@ namespace PoolTournament2.Data
 			this._teamlisttwofrommatch = default(EntityRef<TeamMatch>);
 			this._tournament = default(EntityRef<Tournament>);
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_tournamentgroup", ThisKey="TournamentGroupID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TournamentGroup_TeamMatch", Storage="_tournamentgroup", ThisKey="TournamentGroupID", OtherKey="ID", IsForeignKey=true)]
 		public TournamentGroup TournamentGroup
 		{
 			get
@@ -130,7 +130,7 @@ namespace PoolTournament2.Data
 				}
 			}
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_teamListOne", ThisKey="TeamListOneID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TeamList_TeamMatchTeamListOne", Storage="_teamListOne", ThisKey="TeamListOneID", OtherKey="ID", IsForeignKey=true)]
 		public TeamList TeamListOne
 		{
 			get
@@ -162,7 +162,7 @@ namespace PoolTournament2.Data
 				}
 			}
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_teamListTwo", ThisKey="TeamListTwoID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TeamList_TeamMatchTeamListTwo", Storage="_teamListTwo", ThisKey="TeamListTwoID", OtherKey="ID", IsForeignKey=true)]
 		public TeamList TeamListTwo
 		{
 			get
@@ -193,7 +193,7 @@ namespace PoolTournament2.Data
 				}
 			}
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_status", ThisKey="StatusID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Status_TeamMatch", Storage="_status", ThisKey="StatusID", OtherKey="ID", IsForeignKey=true)]
 		public Status Status
 		{
 			get
@@ -226,7 +226,7 @@ namespace PoolTournament2.Data
 				}
 			}
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_hall", ThisKey="HallID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Hall_TeamMatch", Storage="_hall", ThisKey="HallID", OtherKey="ID", IsForeignKey=true)]
 		public Hall Hall
 		{
 			get
@@ -257,7 +257,7 @@ namespace PoolTournament2.Data
 				}
 			}
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_table", ThisKey="TableID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Table_TeamMatch", Storage="_table", ThisKey="TableID", OtherKey="ID", IsForeignKey=true)]
 		public Table Table
 		{
 			get
@@ -291,7 +291,7 @@ namespace PoolTournament2.Data
 		/// Self-reference to the earlier match whose outcome supplies team one. It is resolved
 		/// through TeamListOneFromMatchID.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_teamlistonefrommatch", ThisKey="TeamListOneFromMatchID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TeamMatch_TeamMatchTeamListOneFromMatch", Storage="_teamlistonefrommatch", ThisKey="TeamListOneFromMatchID", OtherKey="ID", IsForeignKey=true)]
 		public TeamMatch TeamListOneFromMatch
 		{
 			get
@@ -324,7 +324,7 @@ namespace PoolTournament2.Data
 		/// <summary>
 		/// Self-reference to the earlier match whose outcome supplies team two.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_teamlisttwofrommatch", ThisKey="TeamListTwoFromMatchID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TeamMatch_TeamMatchTeamListTwoFromMatch", Storage="_teamlisttwofrommatch", ThisKey="TeamListTwoFromMatchID", OtherKey="ID", IsForeignKey=true)]
 		public TeamMatch TeamListTwoFromMatch
 		{
 			get
@@ -355,7 +355,7 @@ namespace PoolTournament2.Data
 				}
 			}
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Tournament_TeamMatch", Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
 		public Tournament Tournament
 		{
 			get

@@ -42,7 +42,7 @@ namespace PoolTournament2.Data
 			this._teamlist = default(EntityRef<TeamList>);
 			this._tournament = default(EntityRef<Tournament>);
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_teamlist", ThisKey="TeamListID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="TeamList_TeamResult", Storage="_teamlist", ThisKey="TeamListID", OtherKey="ID", IsForeignKey=true)]
 		public TeamList TeamList
 		{
 			get
@@ -77,7 +77,7 @@ namespace PoolTournament2.Data
 				}
 			}
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Tournament_TeamResult", Storage="_tournament", ThisKey="TournamentID", OtherKey="ID", IsForeignKey=true)]
 		public Tournament Tournament
 		{
 			get

@@ -36,7 +36,7 @@ namespace PoolTournament2.Data
 			this._templatepayments = null;
 			this._templateprizemoneys = null;
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_hall", ThisKey="HallID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Hall_Template", Storage="_hall", ThisKey="HallID", OtherKey="ID", IsForeignKey=true)]
 		public Hall Hall
 		{
 			get
@@ -66,7 +66,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_templateprizemoneys", ThisKey="ID", OtherKey="TemplateID")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Template_TemplatePrizeMoney", Storage="_templateprizemoneys", ThisKey="ID", OtherKey="TemplateID")]
 		public EntitySet<TemplatePrizeMoney> TemplatePrizeMoneys
 		{
 			get
@@ -81,7 +81,7 @@ namespace PoolTournament2.Data
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_templatepayments", ThisKey="ID", OtherKey="TemplateID")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Template_TemplatePayment", Storage="_templatepayments", ThisKey="ID", OtherKey="TemplateID")]
 		public EntitySet<TemplatePayment> TemplatePayments
 		{
 			get

@@ -23,7 +23,7 @@ namespace PoolTournament2.Data
 		{
 			this._template = default(EntityRef<Template>);
 		}
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_template", ThisKey="TemplateID", OtherKey="ID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Template_TemplatePayment", Storage="_template", ThisKey="TemplateID", OtherKey="ID", IsForeignKey=true)]
 		public Template Template
 		{
 			get

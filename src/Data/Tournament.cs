@@ -129,7 +129,7 @@ namespace PoolTournament2.Data
         /// entity stay consistent.
         /// </summary>
         private EntityRef<Serie> _serie;
-        [Association(Storage = "_serie", ThisKey = "SerieID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Serie_Tournament", Storage = "_serie", ThisKey = "SerieID", OtherKey = "ID", IsForeignKey = true)]
         public Serie Serie
         {
             get
@@ -169,7 +169,7 @@ namespace PoolTournament2.Data
         /// Same pattern as Serie, keyed on SystemID.
         /// </summary>
         private EntityRef<Sys> _system;
-        [Association(Storage = "_system", ThisKey = "SystemID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Sys_Tournament", Storage = "_system", ThisKey = "SystemID", OtherKey = "ID", IsForeignKey = true)]
         public Sys System
         {
             get
@@ -202,7 +202,7 @@ namespace PoolTournament2.Data
         /// <summary>
         /// Same pattern keyed on the nullable DisciplineID.
         /// </summary>
-        [Association(Storage = "_discipline", ThisKey = "DisciplineID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Discipline_Tournament", Storage = "_discipline", ThisKey = "DisciplineID", OtherKey = "ID", IsForeignKey = true)]
         public Discipline Discipline
         {
             get
@@ -236,7 +236,7 @@ namespace PoolTournament2.Data
         /// Same pattern as Serie, keyed on SeasonID.
         /// </summary>
         private EntityRef<Season> _season;
-        [Association(Storage = "_season", ThisKey = "SeasonID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Season_Tournament", Storage = "_season", ThisKey = "SeasonID", OtherKey = "ID", IsForeignKey = true)]
         public Season Season
         {
             get
@@ -269,7 +269,7 @@ namespace PoolTournament2.Data
         /// Same pattern as Serie, keyed on HallID.
         /// </summary>
         private EntityRef<Hall> _hall;
-        [Association(Storage = "_hall", ThisKey = "HallID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Hall_Tournament", Storage = "_hall", ThisKey = "HallID", OtherKey = "ID", IsForeignKey = true)]
         public Hall Hall
         {
             get
@@ -302,7 +302,7 @@ namespace PoolTournament2.Data
         /// One-to-many set joined on Attendance.TournamentID. Assign replaces the contents, and
         /// each item added or removed goes through the attach or detach callback.
         /// </summary>
-        [Association(Storage = "_attendances", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_Attendance", Storage = "_attendances", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<Attendance> Attendances
         {
             get
@@ -319,7 +319,7 @@ namespace PoolTournament2.Data
         /// Team attendances, joined on TeamAttendance.TournamentID. They are kept in sync through
         /// the callbacks like Attendances.
         /// </summary>
-        [Association(Storage = "_teamattendances", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_TeamAttendance", Storage = "_teamattendances", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<TeamAttendance> TeamAttendances
         {
             get
@@ -336,7 +336,7 @@ namespace PoolTournament2.Data
         /// Results, joined on Result.TournamentID. Group results and team results follow below as
         /// separate sets.
         /// </summary>
-        [Association(Storage = "_results", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_Result", Storage = "_results", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<Result> Results
         {
             get
@@ -349,7 +349,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_groupresults", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_GroupResult", Storage = "_groupresults", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<GroupResult> GroupResults
         {
             get
@@ -362,7 +362,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_teamresults", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_TeamResult", Storage = "_teamresults", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<TeamResult> TeamResults
         {
             get
@@ -379,7 +379,7 @@ namespace PoolTournament2.Data
         /// Singles, doubles and team matches are held in three separate sets, each keyed by
         /// TournamentID.
         /// </summary>
-        [Association(Storage = "_matches", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_Match", Storage = "_matches", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<Match> Matches
         {
             get
@@ -392,7 +392,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_doublesmatches", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_DoublesMatch", Storage = "_doublesmatches", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<DoublesMatch> DoublesMatches
         {
             get
@@ -405,7 +405,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_teammatches", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_TeamMatch", Storage = "_teammatches", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<TeamMatch> TeamMatches
         {
             get
@@ -422,7 +422,7 @@ namespace PoolTournament2.Data
         /// Assign on this set does not update the back reference of the infos, because the set was
         /// created without callbacks.
         /// </summary>
-        [Association(Storage = "_tournamentinfos", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_TournamentInfo", Storage = "_tournamentinfos", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<TournamentInfo> TournamentInfos
         {
             get
@@ -435,7 +435,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_tournamentprizemoneys", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_TournamentPrizeMoney", Storage = "_tournamentprizemoneys", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<TournamentPrizeMoney> TournamentPrizeMoneys
         {
             get
@@ -448,7 +448,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_tournamentpayments", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_TournamentPayment", Storage = "_tournamentpayments", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<TournamentPayment> TournamentPayments
         {
             get
@@ -465,7 +465,7 @@ namespace PoolTournament2.Data
         /// Parts of the tournament. Groups are reachable both here and through each part's
         /// TournamentGroups.
         /// </summary>
-        [Association(Storage = "_tournamentparts", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_TournamentPart", Storage = "_tournamentparts", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<TournamentPart> TournamentParts
         {
             get
@@ -478,7 +478,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_tournamentgroups", ThisKey = "ID", OtherKey = "TournamentID")]
+        [Association(Name = "Tournament_TournamentGroup", Storage = "_tournamentgroups", ThisKey = "ID", OtherKey = "TournamentID")]
         public EntitySet<TournamentGroup> TournamentGroups
         {
             get

@@ -59,7 +59,7 @@ namespace PoolTournament2.Data
         /// group to Tournament.TournamentGroups.
         /// </summary>
         private EntityRef<Tournament> _tournament;
-        [Association(Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Tournament_TournamentGroup", Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
         public Tournament Tournament
         {
             get
@@ -94,7 +94,7 @@ namespace PoolTournament2.Data
         /// Reference to the optional part, kept in step with TournamentPartID.
         /// </summary>
         private EntityRef<TournamentPart> _tournamentpart;
-        [Association(Storage = "_tournamentpart", ThisKey = "TournamentPartID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "TournamentPart_TournamentGroup", Storage = "_tournamentpart", ThisKey = "TournamentPartID", OtherKey = "ID", IsForeignKey = true)]
         public TournamentPart TournamentPart
         {
             get
@@ -129,7 +129,7 @@ namespace PoolTournament2.Data
         /// Matches of this group, joined on the match's TournamentGroupID. They are kept in sync
         /// through AttachMatch and DetachMatch.
         /// </summary>
-        [Association(Storage = "_matches", ThisKey = "ID", OtherKey = "TournamentGroupID")]
+        [Association(Name = "TournamentGroup_Match", Storage = "_matches", ThisKey = "ID", OtherKey = "TournamentGroupID")]
         public EntitySet<Match> Matches
         {
             get
@@ -142,7 +142,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_doublesmatches", ThisKey = "ID", OtherKey = "TournamentGroupID")]
+        [Association(Name = "TournamentGroup_DoublesMatch", Storage = "_doublesmatches", ThisKey = "ID", OtherKey = "TournamentGroupID")]
         public EntitySet<DoublesMatch> DoublesMatches
         {
             get
@@ -155,7 +155,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_teammatches", ThisKey = "ID", OtherKey = "TournamentGroupID")]
+        [Association(Name = "TournamentGroup_TeamMatch", Storage = "_teammatches", ThisKey = "ID", OtherKey = "TournamentGroupID")]
         public EntitySet<TeamMatch> TeamMatches
         {
             get

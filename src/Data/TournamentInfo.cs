@@ -27,7 +27,7 @@ namespace PoolTournament2.Data
         /// Tournament.TournamentInfos does not set the link.
         /// </summary>
         private EntityRef<Tournament> _tournament;
-        [Association(Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Tournament_TournamentInfo", Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
         public Tournament Tournament
         {
             get

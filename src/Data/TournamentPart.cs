@@ -42,7 +42,7 @@ namespace PoolTournament2.Data
         /// Tournament.TournamentParts. Adding through that set does both.
         /// </summary>
         private EntityRef<Tournament> _tournament;
-        [Association(Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Tournament_TournamentPart", Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
         public Tournament Tournament
         {
             get
@@ -75,7 +75,7 @@ namespace PoolTournament2.Data
         /// Joined on the group's nullable TournamentPartID, so groups without a part are not in any
         /// part's set.
         /// </summary>
-        [Association(Storage = "_tournamentGroups", ThisKey = "ID", OtherKey = "TournamentPartID")]
+        [Association(Name = "TournamentPart_TournamentGroup", Storage = "_tournamentGroups", ThisKey = "ID", OtherKey = "TournamentPartID")]
         public EntitySet<TournamentGroup> TournamentGroups
         {
             get

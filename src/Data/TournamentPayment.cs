@@ -41,7 +41,7 @@ namespace PoolTournament2.Data
         /// TournamentPayments set.
         /// </summary>
         private EntityRef<Tournament> _tournament;
-        [Association(Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Tournament_TournamentPayment", Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
         public Tournament Tournament
         {
             get
@@ -77,7 +77,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_attendances", ThisKey = "ID", OtherKey = "TournamentPaymentID")]
+        [Association(Name = "TournamentPayment_Attendance", Storage = "_attendances", ThisKey = "ID", OtherKey = "TournamentPaymentID")]
         public EntitySet<Attendance> Attendances
         {
             get
@@ -90,7 +90,7 @@ namespace PoolTournament2.Data
             }
         }
 
-        [Association(Storage = "_teamattendances", ThisKey = "ID", OtherKey = "TournamentPaymentID")]
+        [Association(Name = "TournamentPayment_TeamAttendance", Storage = "_teamattendances", ThisKey = "ID", OtherKey = "TournamentPaymentID")]
         public EntitySet<TeamAttendance> TeamAttendances
         {
             get

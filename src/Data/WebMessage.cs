@@ -37,7 +37,7 @@ namespace PoolTournament2.Data
         /// AccountID is the foreign key; the Account setter keeps it in step with the referenced
         /// entity.
         /// </summary>
-        [Association(Storage = "_account", ThisKey = "AccountID", OtherKey = "ID", IsForeignKey = true)]
+        [Association(Name = "Account_WebMessage", Storage = "_account", ThisKey = "AccountID", OtherKey = "ID", IsForeignKey = true)]
         public Account Account
         {
             get

@@ -1,4 +1,4 @@
-using Excel;
+using ExcelDataReader;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
@@ -14,6 +14,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -124,6 +125,47 @@ namespace PoolTournament2.Forms
 
         #region Load items
         /// <summary>
+        /// Load tournaments of the current hall (a deleted tournament is moved to the Trash hall,
+        /// so it is not listed)
+        /// </summary>
+        /// <param name="dc"></param>
+        /// <param name="result"></param>
+        /// <param name="result2"></param>
+        private void LoadTournaments(PoolTournamentDataContext dc, out List<BindingData> result, out List<ComboBoxItem> result2)
+        {
+            // Result
+            result = new List<BindingData>();
+
+            // Result combo
+            result2 = new List<ComboBoxItem>();
+            // Newest first, so the latest tournament is preselected for the tournament PDF.
+            var item = from a in dc.Tournaments
+                       join b in dc.Series on a.SerieID equals b.ID
+                       join c in dc.Seasons on a.SeasonID equals c.ID
+                       where a.HallID == Session.HallID
+                       orderby a.Date descending, a.Name
+                       select new { Name = a.Name, SerieName = b.Name, SeasonName = c.Name, ID = a.ID };
+            foreach (var i in item.ToList())
+            {
+                // Add item
+                BindingData Item = new BindingData();
+                Item.Header = i.Name;
+                Item.Column2 = i.SerieName;
+                Item.Column3 = i.SeasonName;
+                Item.ID = i.ID;
+                result.Add(Item);
+                Item = null;
+
+                // Add combo
+                ComboBoxItem item2 = new ComboBoxItem();
+                item2.Content = i.Name;
+                item2.Tag = i.ID;
+                result2.Add(item2);
+                item2 = null;
+            }
+        }
+
+        /// <summary>
         /// Load players
         /// </summary>
         /// <param name="dc"></param>
@@ -232,7 +274,7 @@ namespace PoolTournament2.Forms
 
             // Result combo
             result2 = new List<ComboBoxItem>();
-            // Series, templates and tables are filtered to the current hall; tournaments, players,
+            // Tournaments, series, templates and tables are filtered to the current hall; players,
             // teams, seasons and messages are not filtered here.
             foreach (var i in dc.Series.Where(a => (a.HallID == Session.HallID)).OrderBy(a => a.Name).ToList())
             {
@@ -797,6 +839,25 @@ namespace PoolTournament2.Forms
         }
 
         /// <summary>
+        /// Reloads the lists, the tournament list among them
+        /// </summary>
+        public Task RefreshTournamentPanel()
+        {
+            FillItems();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Opens the tournament selected in the list again
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        public void btnReloadTournament_Click(object sender, RoutedEventArgs e)
+        {
+            itemTournament_MouseDoubleClick(sender, null);
+        }
+
+        /// <summary>
         /// itemTournament_MouseDoubleClick
         /// </summary>
         /// <param name="sender"></param>
@@ -973,37 +1034,33 @@ namespace PoolTournament2.Forms
         /// </summary>
         private void RefreshUsers()
         {
-            // Clear list
-            lstUsers.Items.Clear();
-
-            // Fill items
-            List<ListViewItem> items = LoadUsers();
-            foreach (var i in items)
-            {
-                lstUsers.Items.Add(i);
-            }
+            // Setup users
+            lstUsers.AutoGenerateColumns = false;
+            lstUsers.IsReadOnly = true;
+            lstUsers.ItemsSource = LoadUsers();
+            lstUsers.Columns.Clear();
+            lstUsers.Columns.Add(new DataGridTextColumn() { Header = Session.GetString("ST0000061"), Binding = new Binding("Header") });
+            lstUsers.MouseDoubleClick -= userItem_MouseDoubleClick;
+            lstUsers.MouseDoubleClick += userItem_MouseDoubleClick;
         }
 
         /// <summary>
         /// LoadUsers
         /// </summary>
         /// <returns></returns>
-        private List<ListViewItem> LoadUsers()
+        private List<BindingData> LoadUsers()
         {
             // Result
-            List<ListViewItem> Result = new List<ListViewItem>();
+            List<BindingData> Result = new List<BindingData>();
 
             using (var dc = new PoolTournamentDataContext())
             {
                 // Load
                 foreach (var i in dc.Accounts.OrderBy(a => a.Name).ToList())
                 {
-                    var Item = new ListViewItem();
-                    Item.Content = i.Login + " - " + i.Name.ToString() + " " + i.Surname;
-                    Item.Tag = i.ID;
-                    // Each row gets its own handler; the rows are recreated on every refresh, so
-                    // old handlers go away with the old items.
-                    Item.MouseDoubleClick += userItem_MouseDoubleClick;
+                    var Item = new BindingData();
+                    Item.Header = i.Login + " - " + i.Name.ToString() + " " + i.Surname;
+                    Item.ID = i.ID;
 
                     // Add item
                     Result.Add(Item);
@@ -1038,9 +1095,9 @@ namespace PoolTournament2.Forms
             long ID = 0;
             try
             {
-                // Reads the account ID from the Tag set in LoadUsers; a missing or non-numeric Tag
-                // ends up as 0, and no form opens.
-                ID = System.Convert.ToInt64((sender as ListViewItem).Tag);
+                // Reads the account ID of the selected row; with no row selected it ends up as 0,
+                // and no form opens.
+                ID = (lstUsers.SelectedItem as BindingData).ID;
             }
             catch
             {
@@ -1215,8 +1272,7 @@ namespace PoolTournament2.Forms
                         IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(streem);
                         // The first row holds the column captions that the language detection
                         // below relies on.
-                        excelReader.IsFirstRowAsColumnNames = true;
-                        result = excelReader.AsDataSet();
+                        result = excelReader.AsDataSet(true);
 
                         // The sheet needs at least one data row and three columns (code, meaning,
                         // default text); a smaller sheet is silently ignored and the success

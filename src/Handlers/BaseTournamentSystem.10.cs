@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using PoolTournament2.Classes;
 using PoolTournament2.Controls;
 using PoolTournament2.Classes.Objects;
-using PoolTournament2.Reports;
 using MahApps.Metro.Controls.Dialogs;
 
 namespace PoolTournament2.Handlers
@@ -30,7 +29,7 @@ namespace PoolTournament2.Handlers
         private List<Tuple<Player, int>> Attendants = new List<Tuple<Player, int>>();
         #region Base button event handlers.
 
-        protected async void DeleteDraw(object sender, RoutedEventArgs e)
+        protected internal async void DeleteDraw(object sender, RoutedEventArgs e)
         {
             MessageDialogResult result = await BoundWindow.ShowMessageAsync("PoolTournament v2.0",
                 Session.GetString("ST0000260"), MessageDialogStyle.AffirmativeAndNegative, new MetroDialogSettings() { AnimateHide = true, AnimateShow = true, AffirmativeButtonText = Session.GetString("ST0000199"), NegativeButtonText = Session.GetString("ST0000200") });

@@ -1,14 +1,9 @@
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
 using PoolTournament2.Classes;
-using PoolTournament2.Classes.Handlers;
-using PoolTournament2.Classes.KeyWorkers;
 using PoolTournament2.Classes.Objects;
-using PoolTournament2.Control;
-using PoolTournament2.Control.PoolTournament;
 using PoolTournament2.Data;
 using PoolTournament2.Forms.Common;
-using PoolTournament2.Properties;
 using System;
 using System.Collections.Generic;
 using System.Data.Linq;

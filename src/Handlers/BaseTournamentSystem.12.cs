@@ -27,7 +27,7 @@ namespace PoolTournament2.Handlers
         /// Only big tournaments support adding players to a group; for other tournaments the click
         /// does nothing.
         /// </summary>
-        private async void AddPlayerToGroup_Click(object sender, RoutedEventArgs e)
+        internal async void AddPlayerToGroup_Click(object sender, RoutedEventArgs e)
         {
             if (this is IBigTournament)
             {

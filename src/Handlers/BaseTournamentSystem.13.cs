@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Controls;
 using System.Windows;
 using PoolTournament2.Data;
-using PoolTournament2.CustomControls;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows.Media.Animation;
 using PoolTournament2.Classes;
@@ -66,9 +65,9 @@ namespace PoolTournament2.Handlers
                     // Advancing players are ranked by group place first, then by ratio, highest
                     // first; this order becomes the default seed shown in the selection dialog.
                     List<Player> players = resu1.OrderBy(a => a.GroupResult.Place).ThenByDescending(a => a.GroupResult.Ratio).Select(a => a.Player).ToList();
-                    // Only players who also qualified by place are kept here, so places are
-                    // recorded for them, not for everyone below the cut.
-                    var toCompeat = resu2.Where(a => players.Contains(a.Player)).OrderBy(a => a.GroupResult.Place).ThenByDescending(a => a.GroupResult.Ratio).ToList();
+                    // Players below the cut who did not qualify elsewhere get the final places
+                    // after the advancing ranks.
+                    var toCompeat = resu2.Where(a => !players.Contains(a.Player)).OrderBy(a => a.GroupResult.Place).ThenByDescending(a => a.GroupResult.Ratio).ToList();
                     for (int i = 0; i < players.Count; i++)
                     {
                         Tuple<string, long, int?> item = Tuple.Create(players[i].FullName, players[i].ID.Value, (int?)(i+1));

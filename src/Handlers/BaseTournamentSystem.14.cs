@@ -8,10 +8,7 @@ using PoolTournament2.Data;
 using PoolTournament2.Classes;
 using MahApps.Metro.Controls.Dialogs;
 using MahApps.Metro.Controls;
-using Excel;
 using System.Windows.Media.Animation;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
 using PoolTournament2.Handlers;
 using System.Data.Linq;
 

@@ -8,7 +8,7 @@ using PoolTournament2.Data;
 
 namespace PoolTournament2.Handlers
 {
-    public abstract partial class BaseTournamentSystem : Interfaces.ITournament
+    public abstract partial class BaseTournamentSystem : ITournament
     {
         /// <summary>
         /// Reopens a played match. It is async void, so callers cannot await it or catch its
@@ -34,7 +34,7 @@ namespace PoolTournament2.Handlers
 
                 // In a big tournament, only matches outside the final group can move players on,
                 // so only they need later rounds checked.
-                if (this is Interfaces.IBigTournament)
+                if (this is IBigTournament)
                 {
                     if (!Match.TournamentGroup.FinalGroup)
                     {
@@ -53,7 +53,7 @@ namespace PoolTournament2.Handlers
 
                 if (deleteResults == true)
                 {
-                    if (this is Interfaces.IBigTournament)
+                    if (this is IBigTournament)
                     {
                         var finalGroup = Tournament.TournamentGroups.Where(a => a.FinalGroup == true).FirstOrDefault();
 
@@ -84,9 +84,9 @@ namespace PoolTournament2.Handlers
                     }
                     else
                     {
-                        // Any match in a later group means the next round already exists.
-                        // Reopening is refused in that case.
-                        var groupMatches = Matches.Where(a => a.Group > Match.Group).ToList();
+                        // A later-group match that already holds a player means the next round
+                        // has been filled. Reopening is refused in that case.
+                        var groupMatches = Matches.Where(a => a.Group > Match.Group && (a.PlayerOneID != null || a.PlayerTwoID != null)).ToList();
 
                         if (groupMatches.Count > 0)
                         {
@@ -108,6 +108,7 @@ namespace PoolTournament2.Handlers
                     Match.AccessCode = null;
                     Match.PlayerOneResult = 0;
                     Match.PlayerTwoResult = 0;
+                    Tournament.Closed = false;
 
                     // In this branch only the match itself is reset. No results or later pairings
                     // are touched.
@@ -115,9 +116,10 @@ namespace PoolTournament2.Handlers
                 }
                 else
                 {
-                    // This query is deferred and runs again on each foreach below, over the
-                    // in-memory list. Waiting matches are left out.
-                    var availableMatches = Matches.Where(a => a.Group >= Match.Group && a.StatusID != Status.ID);
+                    // The later matches: every match of a later group, and those with a higher
+                    // number in this group. This query is deferred and runs again on each foreach
+                    // below, over the in-memory list.
+                    var availableMatches = Matches.Where(a => a.Group > Match.Group || (a.Group == Match.Group && a.MatchNumber > Match.MatchNumber));
 
                     bool allEnded = true;
 
@@ -125,8 +127,8 @@ namespace PoolTournament2.Handlers
                     {
                         if (a.StatusID != Status.ID)
                         {
-                            // Any non-waiting match in this or a later group that shares a player
-                            // blocks the reset.
+                            // Any later match already under way or played that shares a player
+                            // blocks the reset. Waiting ones only lose the players sent on below.
                             if (a.PlayerOneID == Match.PlayerOneID || a.PlayerOneID == Match.PlayerTwoID || a.PlayerTwoID == Match.PlayerOneID || a.PlayerTwoID == Match.PlayerTwoID)
                             {
                                 allEnded = false;
@@ -207,6 +209,7 @@ namespace PoolTournament2.Handlers
                         Match.AccessCode = null;
                         Match.PlayerOneResult = 0;
                         Match.PlayerTwoResult = 0;
+                        Tournament.Closed = false;
 
                         dc.SubmitChanges();
                         matches = null;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using PoolTournament2.Data;
 using PoolTournament2.Classes;
-using PoolTournament2.Classes.Enums;
 using System.Data.Linq.SqlClient;
 using PoolTournament2.Classes.Objects;
 
@@ -376,7 +375,7 @@ namespace PoolTournament2.Handlers
 
                     Button savebutton = new Button();
                     savebutton.Content = Session.GetString("ST0000250");
-                    savebutton.Click += btnSaveTournament_Click;
+                    savebutton.Click += db_Click;
                     savebutton.Margin = new Thickness(2);
                     configGrid.Children.Add(savebutton);
                     Grid.SetColumn(savebutton, 2);
@@ -384,7 +383,7 @@ namespace PoolTournament2.Handlers
 
                     Button unstarttournament = new Button();
                     unstarttournament.Content = Session.GetString("ST0000251");
-                    unstarttournament.Click += btnUnstartTournament_Click;
+                    unstarttournament.Click += DeleteDraw;
                     // The large left margin pushes this button to the right part of the wide
                     // middle column, next to the save button.
                     unstarttournament.Margin = new Thickness(180, 2, 2, 2);
@@ -446,7 +445,7 @@ namespace PoolTournament2.Handlers
 
                         Button printPdfButton = new Button();
                         printPdfButton.Content = "PDF";
-                        printPdfButton.Click += BtnPrintGroupClick;
+                        printPdfButton.Click += Print_Click;
                         configGrid.Children.Add(printPdfButton);
                         Grid.SetColumn(printPdfButton, 1);
                         Grid.SetRow(printPdfButton, 0);
@@ -672,7 +671,7 @@ namespace PoolTournament2.Handlers
                         Button addpartbutton = new Button();
                         addpartbutton.Content = Session.GetString("ST0000259");
                         addpartbutton.HorizontalAlignment = HorizontalAlignment.Stretch;
-                        addpartbutton.Click += btnAddPart;
+                        addpartbutton.Click += pr_Click;
                         configGrid.Children.Add(addpartbutton);
                         Grid.SetColumn(addpartbutton, 1);
                         Grid.SetRow(addpartbutton, 1);
@@ -680,7 +679,7 @@ namespace PoolTournament2.Handlers
                         Button addgroupbutton = new Button();
                         addgroupbutton.Content = Session.GetString("ST0000259");
                         addgroupbutton.HorizontalAlignment = HorizontalAlignment.Stretch;
-                        addgroupbutton.Click += btnAddGroup;
+                        addgroupbutton.Click += AddPlayerToGroup_Click;
                         configGrid.Children.Add(addgroupbutton);
                         Grid.SetColumn(addgroupbutton, 1);
                         Grid.SetRow(addgroupbutton, 3);
@@ -689,10 +688,9 @@ namespace PoolTournament2.Handlers
                         autobutton.Content = Session.GetString("ST0000259");
                         autobutton.HorizontalAlignment = HorizontalAlignment.Left;
                         autobutton.Width = 60;
-                        // This button sits in row 5 with the stage-list caption and calls
-                        // btnAdvanceGroups, although its text comes from the same string as the
-                        // two add buttons.
-                        autobutton.Click += btnAdvanceGroups;
+                        // This button sits in row 5 with the stage-list caption and advances to the
+                        // KO, although its text comes from the same string as the two add buttons.
+                        autobutton.Click += (s, ev) => AdvanceToKo();
                         configGrid.Children.Add(autobutton);
                         Grid.SetColumn(autobutton, 1);
                         Grid.SetRow(autobutton, 5);

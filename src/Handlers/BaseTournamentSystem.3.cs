@@ -9,19 +9,13 @@ using System.Windows.Media;
 using PoolTournament2.Controls;
 using PoolTournament2.Data;
 using PoolTournament2.Forms;
-using PoolTournament2.Forms.Administration;
 using PoolTournament2.Forms.Common;
-using PoolTournament2.Forms.Tournaments;
-using PoolTournament2.TournamentSystem;
 using MahApps.Metro.Controls;
 using System.IO;
 using MahApps.Metro.Controls.Dialogs;
 using PoolTournament2.Classes;
 using PoolTournament2.Classes.FormsRepository;
-using PoolTournament2.Classes.NationalLeague;
-using PoolTournament2Data;
 using System.Data.Linq;
-using PoolTournament2.Forms.Tournaments.RussianPyramyd;
 
 namespace PoolTournament2.Handlers
 {
@@ -443,6 +437,15 @@ namespace PoolTournament2.Handlers
                 await BoundWindow.ShowMessageAsync(Session.GetString("ST0000034"), result);
             }
             InitializeTournament();
+        }
+
+        /// <summary>
+        /// Rebuilds the tabs of the tournament window from the saved tournament, with a new system
+        /// object.
+        /// </summary>
+        protected void InitializeTournament()
+        {
+            (BoundWindow as Forms.TournamentForms.TournamentForm).LoadTournament();
         }
 
         /// <summary>

@@ -134,8 +134,8 @@ namespace PoolTournament2.Handlers
             Status Waiting = Context.Statuses.Single(a => a.Code == "W");
             // Max throws on an empty match list, so this method expects the tournament to hold at
             // least one match.
-            int max_group = Tournament.Matches.Max(a => a.GroupNumber);
-            TournamentGroup TGroup = Tournament.TournamentGroups.Where(a => a.GroupNumber == Group).SingleOrDefault();
+            int max_group = Tournament.Matches.Max(a => a.Group);
+            TournamentGroup TGroup = Tournament.TournamentGroups.Where(a => a.Number == Group).SingleOrDefault();
 
             // Big tournaments refresh the group rows for a non-final group only. The table is not
             // settled and no one is advanced.
@@ -189,14 +189,14 @@ namespace PoolTournament2.Handlers
 
             }
             else
-                foreach (Match PoolMatch in Tournament.Matches.Where(a => a.GroupNumber > Group).OrderBy(b => b.MatchNumber).ToList())
+                foreach (Match PoolMatch in Tournament.Matches.Where(a => a.Group == Group).OrderBy(b => b.MatchNumber).ToList())
                 {
 
                     // Player one is missing and the other slot is filled or also missing, so the
-                    // match cannot be played. It is marked deleted with a 0:0 score, and player
-                    // one's slot, player and missing flag alike, moves on to the winner match. The
-                    // missing flag travels with it, so the next round settles the same way in
-                    // turn.
+                    // match cannot be played. It is marked done with a 0:0 score, player two's
+                    // slot, player and missing flag alike, moves on to the winner match and the
+                    // missing player one to the loser match. The missing flag travels with it, so
+                    // the next round settles the same way in turn.
                     if (PoolMatch.Status == Waiting &&
                         PoolMatch.PlayerOneMissing &&
                         (PoolMatch.PlayerTwoID != null || PoolMatch.PlayerTwoMissing)
@@ -212,60 +212,58 @@ namespace PoolTournament2.Handlers
 
                         try
                         {
-                            // SingleOrDefault throws when more than one match takes its player
-                            // from this one. The catch turns that into null, so nothing is passed
-                            // on along that path.
-                            Win = Tournament.Matches.Where(a => (a.PlayerOneFromMatch == PoolMatch || a.PlayerTwoFromMatch == PoolMatch)).SingleOrDefault();
+                            // The winner match links this one with its Winner flag set, the loser
+                            // match with it cleared. SingleOrDefault throws when more than one
+                            // match takes its player from this one. The catch turns that into
+                            // null, so nothing is passed on along that path.
+                            Win = Tournament.Matches.Where(a => (a.PlayerOneFromMatch == PoolMatch && a.PlayerOneWinner) || (a.PlayerTwoFromMatch == PoolMatch && a.PlayerTwoWinner)).SingleOrDefault();
                         }
                         catch { Win = null; }
 
                         try
                         {
-                            Lose = Tournament.Matches.Where(a => (a.PlayerOneFromLoose == PoolMatch || a.PlayerTwoFromLoose == PoolMatch)).SingleOrDefault();
+                            Lose = Tournament.Matches.Where(a => (a.PlayerOneFromMatch == PoolMatch && !a.PlayerOneWinner) || (a.PlayerTwoFromMatch == PoolMatch && !a.PlayerTwoWinner)).SingleOrDefault();
                         }
                         catch { Lose = null; }
 
-                        // This is the mirror of the player-two-missing branch below. Here the
-                        // missing player one goes forward as the winner and player two goes to the
+                        // This is the mirror of the player-two-missing branch below. Here player
+                        // two goes forward as the winner and the missing player one goes to the
                         // loser match.
                         if (Win != null)
                         {
                             if (Win.PlayerOneFromMatch == PoolMatch)
                             {
-                                Win.PlayerOne = PoolMatch.PlayerOne;
-                                if (PoolMatch.PlayerOne != null)
-                                    Win.PlayerOneID = PoolMatch.PlayerOne.ID;
-                                Win.PlayerOneMissing = PoolMatch.PlayerOneMissing;
+                                Win.PlayerOne = PoolMatch.PlayerTwo;
+                                if (PoolMatch.PlayerTwo != null)
+                                    Win.PlayerOneID = PoolMatch.PlayerTwo.ID;
+                                Win.PlayerOneMissing = PoolMatch.PlayerTwoMissing;
                             }
                             else
                             {
-                                Win.PlayerTwo = PoolMatch.PlayerOne;
-                                if (PoolMatch.PlayerOne != null)
-                                    Win.PlayerTwoID = PoolMatch.PlayerOne.ID;
+                                Win.PlayerTwo = PoolMatch.PlayerTwo;
+                                if (PoolMatch.PlayerTwo != null)
+                                    Win.PlayerTwoID = PoolMatch.PlayerTwo.ID;
 
-                                Win.PlayerTwoMissing = PoolMatch.PlayerOneMissing;
+                                Win.PlayerTwoMissing = PoolMatch.PlayerTwoMissing;
                             }
                         }
                         #endregion
                         #region loser
                         if (Lose != null)
                         {
-                            // The loser side is chosen by PlayerOneFromMatch, not
-                            // PlayerOneFromLoose. When they differ, the else branch fills player
-                            // two.
                             if (Lose.PlayerOneFromMatch == PoolMatch)
                             {
-                                Lose.PlayerOne = PoolMatch.PlayerTwo;
-                                if (PoolMatch.PlayerTwo != null)
-                                    Lose.PlayerOneID = PoolMatch.PlayerTwo.ID;
-                                Lose.PlayerOneMissing = PoolMatch.PlayerTwoMissing;
+                                Lose.PlayerOne = PoolMatch.PlayerOne;
+                                if (PoolMatch.PlayerOne != null)
+                                    Lose.PlayerOneID = PoolMatch.PlayerOne.ID;
+                                Lose.PlayerOneMissing = PoolMatch.PlayerOneMissing;
                             }
                             else
                             {
-                                Lose.PlayerTwo = PoolMatch.PlayerTwo;
-                                if (PoolMatch.PlayerTwo != null)
-                                    Lose.PlayerTwoID = PoolMatch.PlayerTwo.ID;
-                                Lose.PlayerTwoMissing = PoolMatch.PlayerTwoMissing;
+                                Lose.PlayerTwo = PoolMatch.PlayerOne;
+                                if (PoolMatch.PlayerOne != null)
+                                    Lose.PlayerTwoID = PoolMatch.PlayerOne.ID;
+                                Lose.PlayerTwoMissing = PoolMatch.PlayerOneMissing;
                             }
                         }
                         #endregion
@@ -285,13 +283,13 @@ namespace PoolTournament2.Handlers
 
                         try
                         {
-                            Win = Tournament.Matches.Where(a => (a.PlayerOneFromMatch == PoolMatch || a.PlayerTwoFromMatch == PoolMatch)).SingleOrDefault();
+                            Win = Tournament.Matches.Where(a => (a.PlayerOneFromMatch == PoolMatch && a.PlayerOneWinner) || (a.PlayerTwoFromMatch == PoolMatch && a.PlayerTwoWinner)).SingleOrDefault();
                         }
                         catch { Win = null; }
 
                         try
                         {
-                            Lose = Tournament.Matches.Where(a => (a.PlayerOneFromLoose == PoolMatch || a.PlayerTwoFromLoose == PoolMatch)).SingleOrDefault();
+                            Lose = Tournament.Matches.Where(a => (a.PlayerOneFromMatch == PoolMatch && !a.PlayerOneWinner) || (a.PlayerTwoFromMatch == PoolMatch && !a.PlayerTwoWinner)).SingleOrDefault();
                         }
                         catch { Lose = null; }
 
@@ -300,13 +298,13 @@ namespace PoolTournament2.Handlers
                         {
                             if (Win.PlayerOneFromMatch == PoolMatch)
                             {
-                                Win.PlayerOne = PoolMatch.PlayerTwo;
-                                Win.PlayerOneMissing = PoolMatch.PlayerTwoMissing;
+                                Win.PlayerOne = PoolMatch.PlayerOne;
+                                Win.PlayerOneMissing = PoolMatch.PlayerOneMissing;
                             }
                             else
                             {
-                                Win.PlayerTwo = PoolMatch.PlayerTwo;
-                                Win.PlayerTwoMissing = PoolMatch.PlayerTwoMissing;
+                                Win.PlayerTwo = PoolMatch.PlayerOne;
+                                Win.PlayerTwoMissing = PoolMatch.PlayerOneMissing;
                             }
 
                         }
@@ -316,13 +314,13 @@ namespace PoolTournament2.Handlers
                         {
                             if (Lose.PlayerOneFromMatch == PoolMatch)
                             {
-                                Lose.PlayerOne = PoolMatch.PlayerOne;
-                                Lose.PlayerOneMissing = PoolMatch.PlayerOneMissing;
+                                Lose.PlayerOne = PoolMatch.PlayerTwo;
+                                Lose.PlayerOneMissing = PoolMatch.PlayerTwoMissing;
                             }
                             else
                             {
-                                Lose.PlayerTwo = PoolMatch.PlayerOne;
-                                Lose.PlayerTwoMissing = PoolMatch.PlayerOneMissing;
+                                Lose.PlayerTwo = PoolMatch.PlayerTwo;
+                                Lose.PlayerTwoMissing = PoolMatch.PlayerTwoMissing;
                             }
 
                         }
@@ -334,7 +332,7 @@ namespace PoolTournament2.Handlers
 
 
         protected void SetDkoControl(Canvas Canvas, MatchDisplayDko Control, MatchInfo Match, double x, double y,
-                                     bool ShowAdditionalInfo, int? LooserToMatchNumber)
+                                     bool ShowAdditionalInfo = false, int? LooserToMatchNumber = null)
         {
             // The control is added to the canvas before positioning. The size is fixed at 178x62,
             // and the labels below are placed from that size.

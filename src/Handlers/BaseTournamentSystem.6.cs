@@ -8,16 +8,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Excel = Microsoft.Office.Interop.Excel;
 using PoolTournament2.Classes;
 using PoolTournament2.Classes.Objects;
 using PoolTournament2.Controls;
-using PoolTournament2.Forms.Dialogs;
 using PoolTournament2.Forms.TournamentForms;
-using PoolTournament2.Handlers.Reports;
 using System.Windows.Threading;
 using PoolTournament2.Data;
-using Microsoft.Threading.Tasks;
 
 namespace PoolTournament2.Handlers
 {

@@ -1,17 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
-using PdfSharp;
-using PdfSharp.Pdf;
 using PoolTournament2.Classes;
 using PoolTournament2.Classes.Objects;
 using PoolTournament2.Data;
 using PoolTournament2.Forms.TournamentForms;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Windows;
 
 namespace PoolTournament2.Handlers

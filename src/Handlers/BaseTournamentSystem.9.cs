@@ -3,7 +3,6 @@ using PoolTournament2.Data;
 using System;
 using System.Data;
 using System.Linq;
-using PoolTournament2.Enums;
 using System.Collections.Generic;
 
 namespace PoolTournament2.Handlers {

@@ -3,13 +3,11 @@ using PoolTournament2.Data;
 using System.Windows.Controls;
 using System.Collections.Generic;
 using System.Windows;
-using PoolTournament2.Windows;
 using System;
 using System.Windows.Media;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using PoolTournament2.Controls;
-using PoolTournament2.Controls.Dialogs;
 
 namespace PoolTournament2.Handlers
 {
@@ -88,8 +86,8 @@ namespace PoolTournament2.Handlers
             }
             foreach (var TeamMatch in TeamMatches.Where(a => a.StatusID == DoneStatus.ID).ToList())
             {
-                var TeamOne = TeamResults.Where(a => a.TeamID == TeamMatch.TeamListOneID).Single();
-                var TeamTwo = TeamResults.Where(a => a.TeamID == TeamMatch.TeamListTwoID).Single();
+                var TeamOne = TeamResults.Where(a => a.TeamListID == TeamMatch.TeamListOneID).Single();
+                var TeamTwo = TeamResults.Where(a => a.TeamListID == TeamMatch.TeamListTwoID).Single();
                 TeamOne.Matches++;
                 TeamTwo.Matches++;
                 // A team with more won matches gets 2 points and anything else, a draw included,
@@ -167,7 +165,7 @@ namespace PoolTournament2.Handlers
 
         /// <summary>
         /// Unlike the team version, this saves the reverted match first. Evaluation then runs on
-        /// the same context after the change is stored.
+        /// the same context after the change is stored, and its group rows are saved as well.
         /// </summary>
         private void RevertMatchInRoundRobin(long MatchID)
         {
@@ -183,8 +181,10 @@ namespace PoolTournament2.Handlers
                 Match.AccessCode = null;
                 Match.PlayerOneResult = 0;
                 Match.PlayerTwoResult = 0;
+                Match.Tournament.Closed = false;
                 Context.SubmitChanges();
                 EvaluateTables(Context, Match.Tournament, 1);
+                Context.SubmitChanges();
             }
         }
 
@@ -198,26 +198,24 @@ namespace PoolTournament2.Handlers
                 new MetroDialogSettings { AffirmativeButtonText = "Да", NegativeButtonText = "Нет" });
             if (res == MessageDialogResult.Negative)
                 return;
-            using (PoolTournamentDataContext Context = new PoolTournamentDataContext())
+            // Reverting sets status "W", drops the access code and zeroes both scores, the same
+            // state that FreeTable writes. A plain round robin then re-evaluates its table. Every
+            // other system goes through CompleteMatch, which also takes a knockout match's players
+            // back out of the later matches and reloads the tab itself.
+            if (!TableSystem || AdvancePlayers)
             {
-                var Match = Context.Matches.Single(a => a.ID == MatchID);
-                var Waiting = Context.Statuses.Where(a => a.Code == "W").Single();
-                // Reverting sets status "W", drops the access code and zeroes both scores, the
-                // same state that FreeTable writes.
-                Match.Status = Waiting;
-                Match.AccessCode = null;
-                Match.PlayerOneResult = 0;
-                Match.PlayerTwoResult = 0;
-                Context.SubmitChanges();
-                try
-                {
-                    // Clearing and then restoring the selection forces a selection change, so the
-                    // tab reloads its content. Errors from that reload are swallowed.
-                    Main.SelectedItem = null;
-                    Main.SelectedItem = Selected;
-                }
-                catch { }
+                CompleteMatch(MatchID, Main, Selected);
+                return;
             }
+            RevertMatchInRoundRobin(MatchID);
+            try
+            {
+                // Clearing and then restoring the selection forces a selection change, so the
+                // tab reloads its content. Errors from that reload are swallowed.
+                Main.SelectedItem = null;
+                Main.SelectedItem = Selected;
+            }
+            catch { }
         }
 
         /// <summary>

@@ -104,9 +104,16 @@ namespace PoolTournament2.Handlers
             }
         }
  
-        protected abstract void GetPoints(PoolTournamentDataContext Context, Match Match, ref int LooserPoints, ref int WinnerPoints);
+        /// <summary>
+        /// Points for the loser and the winner of a match. The default leaves both at zero, so
+        /// nothing is booked (team systems book their results their own way).
+        /// </summary>
+        protected virtual void GetPoints(PoolTournamentDataContext Context, Match Match, ref int LooserPoints, ref int WinnerPoints) { }
 
-        protected abstract void AdvanceToDko(PoolTournamentDataContext Context, Tournament Tournament, List<TableResult> Results, int FinalGroup, int AdvancePlayers);
+        /// <summary>
+        /// Moves the table qualifiers into the knockout. Only table systems have one.
+        /// </summary>
+        protected virtual void AdvanceToDko(PoolTournamentDataContext Context, Tournament Tournament, List<TableResult> Results, int FinalGroup, int AdvancePlayers) { throw new NotSupportedException(); }
  
         protected ScrollViewer GenerateResultsContent()
         {

@@ -1,13 +1,16 @@
-namespace PoolTournament2.Classes.Types
+namespace PoolTournament2.Classes
 {
-    /// <summary>
-    /// Single-character codes for prize kinds.
-    /// </summary>
-    internal static class PrizeType
+    internal static partial class Types
     {
-        public static char StaysInClub { get { return 'S'; } }
-        public static char Win { get { return 'W'; } }
-        public static char Jackpot { get { return 'J'; } }
+        /// <summary>
+        /// Single-character codes for prize kinds.
+        /// </summary>
+        internal static class PrizeType
+        {
+            public static char StaysInClub { get { return 'S'; } }
+            public static char Win { get { return 'W'; } }
+            public static char Jackpot { get { return 'J'; } }
 
+        }
     }
 }

@@ -1,12 +1,15 @@
-namespace PoolTournament2.Classes.Types
+namespace PoolTournament2.Classes
 {
-    /// <summary>
-    /// Single-character codes telling whether a value is a percentage or an absolute amount.
-    /// </summary>
-    internal static class ValueType
+    internal static partial class Types
     {
-        public static char Percent { get { return 'P'; } }
-        public static char Absolute { get { return 'A'; } }
+        /// <summary>
+        /// Single-character codes telling whether a value is a percentage or an absolute amount.
+        /// </summary>
+        internal static class ValueType
+        {
+            public static char Percent { get { return 'P'; } }
+            public static char Absolute { get { return 'A'; } }
 
+        }
     }
 }

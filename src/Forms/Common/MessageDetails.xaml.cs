@@ -29,16 +29,60 @@ namespace PoolTournament2.Forms.Common
                 Data.WebMessage Message = Context.WebMessages.Single(a => a.ID == ID);
 
                 this.txtName.Text = Message.Header;
-                // Both boxes are filled from Header.
-                this.txtMessage.Text = Message.Header;
+                this.txtMessage.Text = Message.Message;
             }
         }
 
         /// <summary>
-        /// Always succeeds and stores nothing, so OK only closes the window.
+        /// Stores the message (a new one under the logged-in account) and, when "Add version" is
+        /// checked, a Version row with the given number and Mandatory flag.
         /// </summary>
         private bool Save()
         {
+            string Header = this.txtName.Text.ToString();
+            if (Header == null || Header.Length == 0)
+            {
+                this.lblError.Content = Classes.Session.GetString("ST0000176");
+                this.txtName.SelectAll();
+                this.txtName.Focus();
+                this.lblError.Visibility = Visibility.Visible;
+                return false;
+            }
+
+            using (Data.PoolTournamentDataContext Context = new Data.PoolTournamentDataContext())
+            {
+                Data.WebMessage Message;
+                if (this.ID != null && this.ID > 0)
+                {
+                    Message = Context.WebMessages.Single(a => a.ID == this.ID);
+                }
+                else
+                {
+                    Message = new Data.WebMessage();
+                    Message.AccountID = Classes.Session.AccountID;
+                    Message.DtCr = DateTime.Now;
+                    Context.WebMessages.InsertOnSubmit(Message);
+                }
+                Message.Header = Header;
+                Message.Message = this.txtMessage.Text;
+
+                if (this.chkAddVersion.IsChecked.Value)
+                {
+                    Context.Versions.InsertOnSubmit(new Data.Version() { Number = this.txtVersionNumber.Text, Mandatory = this.chkMandatory.IsChecked.Value });
+                }
+
+                try
+                {
+                    Context.SubmitChanges();
+                }
+                catch (Exception ex)
+                {
+                    this.lblError.Content = ex.Message;
+                    this.lblError.Visibility = Visibility.Visible;
+                    return false;
+                }
+            }
+
             return true;
         }
 

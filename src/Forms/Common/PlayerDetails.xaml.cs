@@ -153,13 +153,16 @@ namespace PoolTournament2.Forms.Common
         
         private void btnClub_Click(object sender, RoutedEventArgs e)
         {
-            // The current club ID is passed in. Whatever the selection form reports afterwards
-            // overwrites both text and tag.
+            // The current club ID is passed in. A club chosen in the selection form overwrites
+            // both text and tag; after Cancel (ClubID null) the current club stays.
             ClubSelection form = new ClubSelection(null, Convert.ToInt64(this.txtClub.Tag));
             form.ShowDialog();
 
-            this.txtClub.Text = form.ClubName;
-            this.txtClub.Tag = form.ClubID;
+            if (form.ClubID != null)
+            {
+                this.txtClub.Text = form.ClubName;
+                this.txtClub.Tag = form.ClubID;
+            }
 
             form = null;
         }

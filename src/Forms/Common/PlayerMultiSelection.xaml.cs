@@ -29,7 +29,7 @@ namespace PoolTournament2.Forms.Common
         /// Each Players item is (display name, player ID, priority or null). Selection adds a check
         /// box or radio column, and Priority adds an editable number column.
         /// </summary>
-        public PlayerMultiSelection(PoolTournamentDataContext Context, List<Tuple<string, long, int?>> Players, bool Selection, bool MultiSelect, bool Priority, int NumberSelected)
+        public PlayerMultiSelection(PoolTournamentDataContext Context, List<Tuple<string, long, int?>> Players, bool Selection, bool MultiSelect, bool Priority, int NumberSelected = 0)
         {
             InitializeComponent();
             this._multiSelect = MultiSelect;

@@ -37,9 +37,40 @@ namespace PoolTournament2.Forms.Common
             Session.TranslateWindow(this, v);
         }
 
+        /// <summary>
+        /// Loads every player with club and country, and fills both filters with a first item
+        /// that does not filter (null Tag) followed by one item per country or club.
+        /// </summary>
+        private void LoadData()
+        {
+            using (PoolTournamentDataContext context = new PoolTournamentDataContext())
+            {
+                PlayerList = (from a in context.Players
+                              orderby a.Surname, a.Name
+                              select new PlayerInfo { ID = a.ID, Name = a.Name, Surname = a.Surname, ClubID = a.ClubID, ClubName = a.Club.Name, CountryID = a.Club.CountryID, CountryCode = a.Club.Country.Code, CountryName = a.Club.Country.Description }).ToList();
+
+                cmbCountry.Items.Add(new ComboBoxItem() { Content = "*", Tag = null });
+                foreach (Country Country in (from a in context.Countries orderby a.Description select a).ToList())
+                {
+                    cmbCountry.Items.Add(new ComboBoxItem() { Content = Country.Code + " - " + Country.Description, Tag = Country.ID });
+                }
+
+                cmbClub.Items.Add(new ComboBoxItem() { Content = "*", Tag = null });
+                foreach (Club Club in (from a in context.Clubs orderby a.Name select a).ToList())
+                {
+                    cmbClub.Items.Add(new ComboBoxItem() { Content = Club.Name + " (" + Club.Country.Code + ")", Tag = Club.ID });
+                }
+            }
+            cmbCountry.SelectedIndex = 0;
+            cmbClub.SelectedIndex = 0;
+            cmbCountry.SelectionChanged += cmb_SelectionChanged;
+            cmbClub.SelectionChanged += cmb_SelectionChanged;
+            FilterItems();
+        }
+
         private void item_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            FilterItems();
+            btnOK_Click(null, null);
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)

@@ -39,6 +39,48 @@ namespace PoolTournament2.Forms.Common
         }
 
         /// <summary>
+        /// Fills the name, the countries and the members of the team's active list. Null
+        /// prepares a new team with the session's country.
+        /// </summary>
+        public void LoadData(long? TeamID)
+        {
+            this.TeamID = TeamID;
+            using (PoolTournamentDataContext context = new PoolTournamentDataContext())
+            {
+                Team Team = TeamID.HasValue ? context.Teams.Where(a => a.ID == TeamID.Value).Single() : null;
+                long CountryID = Team != null ? Team.CountryID : Session.CountryID;
+
+                foreach (Country Country in (from a in context.Countries orderby a.Description select a).ToList())
+                {
+                    ComboBoxItem Item = new ComboBoxItem();
+                    Item.Content = Country.Code + " - " + Country.Description;
+                    Item.Tag = Country.ID;
+                    comboBox1.Items.Add(Item);
+                    if (Country.ID == CountryID)
+                    {
+                        comboBox1.SelectedItem = Item;
+                    }
+                }
+
+                if (Team != null)
+                {
+                    txtName.Text = Team.Name;
+                    TeamList TeamList = Team.TeamLists.Where(a => a.Active).FirstOrDefault();
+                    if (TeamList != null)
+                    {
+                        foreach (TeamListMember Member in TeamList.TeamListMembers.ToList())
+                        {
+                            ListViewItem item = new ListViewItem();
+                            item.Tag = Member.PlayerID.Value;
+                            item.Content = Member.Player.Surname + " " + Member.Player.Name + " (" + Member.Player.Club.Name + ")";
+                            lstPlayers.Items.Add(item);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// Each item's Tag holds the player ID as a long, and a player already in the list is not
         /// added twice.
         /// </summary>

@@ -105,7 +105,7 @@ namespace PoolTournament2.Forms.Common
         /// <summary>
         /// The tag is either "ID:&lt;n&gt;" for a stored prize or the string from GenerateTagString
         /// for an unsaved one. Save reads that string as two type characters followed by
-        /// name|value.
+        /// name|value, with |place for a win.
         /// </summary>
         private void CreatePrizeMoneyItem(long? ID, string TagString, string Name)
         {
@@ -385,13 +385,14 @@ namespace PoolTournament2.Forms.Common
                         // Datos del premio
                         string Tag = item.Tag.ToString();
                         // The first two characters are the prize type and the value type. The rest
-                        // is "name|value".
+                        // is "name|value", with "|place" added for a win.
                         string TagData = Tag.Substring(2);
-                        // The name comes from the first piece and the value from the second, so
-                        // the name part must not contain '|'.
+                        // The name comes from the first piece, the value from the second and the
+                        // place from the third, so the name part must not contain '|'.
                         string[] Details = TagData.Split('|');
                         prizeMoney.Name = Details[0];
                         prizeMoney.Value = Convert.ToDouble(Details[1]);
+                        if (Details.Length > 2) prizeMoney.Place = Convert.ToInt32(Details[2]);
 
                         // A known type character sets exactly one of the three flags. An unknown
                         // one leaves the entity's defaults.

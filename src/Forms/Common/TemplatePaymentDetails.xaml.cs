@@ -119,6 +119,7 @@ namespace PoolTournament2.Forms.Common
                     else TemplatePayment = new Data.TemplatePayment();
                     TemplatePayment.Name = Name;
                     TemplatePayment.Amount = Number;
+                    TemplatePayment.TemplateID = (long)TemplateID;
                     // A negative ID is neither loaded nor inserted, so the new object is never
                     // attached to the context.
                     if (ID == null || ID == 0)
@@ -127,8 +128,10 @@ namespace PoolTournament2.Forms.Common
                     }
                     try
                     {
-                        // Unlike the prize dialog, the generated key is not copied back into ID.
+                        // The generated key is copied back into ID, so the caller tags the entry as
+                        // stored and the template's Save does not insert it again.
                         dx.SubmitChanges(ConflictMode.FailOnFirstConflict);
+                        ID = TemplatePayment.ID;
                     }
                     catch (Exception e)
                     {

@@ -196,6 +196,7 @@ namespace PoolTournament2.Forms.Common
                     else TemplatePrizeMoney = new Data.TemplatePrizeMoney();
                     TemplatePrizeMoney.Name = Name;
                     TemplatePrizeMoney.Value = Value;
+                    TemplatePrizeMoney.TemplateID = (long)TemplateID;
                     if (rbtStays.IsChecked.Value)
                     {
                         TemplatePrizeMoney.StaysInClub = true;

@@ -232,16 +232,6 @@ namespace PoolTournament2.Forms.Common
                         systemItem = null;
                     }
 
-                    if (ID != null)
-                    {
-                        var paymentItems = dc.TournamentPayments.Where(a => a.ID == this.ID).ToList();
-                        lstPayments.Items.Clear();
-                        foreach (var paymentItem in paymentItems)
-                        {
-                            CreatePaymentItem(paymentItem.ID, paymentItem.Name, paymentItem.Amount);
-                        }
-                    }
-
                     foreach (var _discipline in dc.Disciplines.OrderBy(a => a.ID).ToList())
                     {
                         ComboBoxItem disciplineItem = new ComboBoxItem();
@@ -660,13 +650,14 @@ namespace PoolTournament2.Forms.Common
 
                         TournamentPrizeMoney tournamentPrizeMoney = new TournamentPrizeMoney();
                         // Tag layout: character 0 is the prize type, character 1 is the value
-                        // type, and the rest is "name|value". For example, a rest of "First|50"
-                        // gives Name "First" and Value 50.
+                        // type, and the rest is "name|value", with "|place" added for a win. For
+                        // example, a rest of "First|50|1" gives Name "First", Value 50 and Place 1.
                         string strTag = Item.Tag.ToString();
                         string oneTag = strTag.Substring(2);
                         string[] types = oneTag.Split('|');
                         tournamentPrizeMoney.Name = types[0];
                         tournamentPrizeMoney.Value = Convert.ToDouble(types[1]);
+                        if (types.Length > 2) tournamentPrizeMoney.Place = Convert.ToInt32(types[2]);
 
                         // A type character that matches none of the known values leaves all three
                         // flags at their defaults.

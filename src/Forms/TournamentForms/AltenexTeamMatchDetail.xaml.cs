@@ -151,6 +151,86 @@ namespace PoolTournament2.Forms.TournamentForms {
             this.RefreshControls();
         }
 
+        /// <summary>
+        /// Singles of one team match as MatchInfo, with DisciplineName = Discipline.Name ("8",
+        /// "9" or "10").
+        /// </summary>
+        private List<PoolTournament2.Classes.Objects.MatchInfo> GetTeamMatchInfos(PoolTournament2.Data.PoolTournamentDataContext db, PoolTournament2.Data.TeamMatch TeamMatch) {
+            List<PoolTournament2.Classes.Objects.MatchInfo> Result = new List<PoolTournament2.Classes.Objects.MatchInfo>();
+
+            foreach (PoolTournament2.Data.Match Match in (from a in db.Matches where a.TeamMatchID == TeamMatch.ID select a).ToList()) {
+                Result.Add(new PoolTournament2.Classes.Objects.MatchInfo {
+                    TournamentID = Match.TournamentID,
+                    MatchID = Match.ID,
+                    MatchNumber = Match.MatchNumber,
+                    GroupNumber = Match.Group,
+                    TeamMatchID = Match.TeamMatchID,
+                    StatusCode = Match.Status.Code,
+                    TableNumber = Match.Table != null ? Match.Table.Number : (int?)null,
+                    DisciplineName = Match.Discipline != null ? Match.Discipline.Name : null,
+                    Target = Match.Target,
+                    PlayerOneID = Match.PlayerOneID,
+                    PlayerOneName = Match.PlayerOne != null ? Match.PlayerOne.ShortName : null,
+                    PlayerOneClub = Match.PlayerOne != null && Match.PlayerOne.Club != null ? Match.PlayerOne.Club.Name : null,
+                    PlayerOneResult = Match.PlayerOneResult,
+                    PlayerTwoID = Match.PlayerTwoID,
+                    PlayerTwoName = Match.PlayerTwo != null ? Match.PlayerTwo.ShortName : null,
+                    PlayerTwoClub = Match.PlayerTwo != null && Match.PlayerTwo.Club != null ? Match.PlayerTwo.Club.Name : null,
+                    PlayerTwoResult = Match.PlayerTwoResult,
+                    StartDate = Match.StartDate,
+                    LoggedDate = Match.LoggedDate,
+                    EndDate = Match.EndDate
+                });
+            }
+
+            return Result;
+        }
+
+        /// <summary>
+        /// Context menu of one game. A game that is still waiting ("W") offers to change either
+        /// player (from the player's team); any other game offers to revert it.
+        /// </summary>
+        private void DkoControl_RightButtonUp(object sender, MouseButtonEventArgs e) {
+            long MatchID;
+            try {
+                MatchID = Convert.ToInt64((sender as Control).Tag);
+            } catch {
+                return;
+            }
+
+            if (MatchID > 0) {
+                using (PoolTournament2.Data.PoolTournamentDataContext db = new PoolTournament2.Data.PoolTournamentDataContext()) {
+                    PoolTournament2.Data.Match SelectedMatch = db.Matches.Where(a => a.ID == MatchID).Single();
+                    ContextMenu cm = new ContextMenu();
+                    MenuItem cmi;
+
+                    if (SelectedMatch.Status.Code == "W") {
+                        cmi = new MenuItem();
+                        cmi.Header = Classes.Session.GetString("ST0000440") + ": " + (SelectedMatch.PlayerOne != null ? SelectedMatch.PlayerOne.ShortName : "");
+                        // mi_ClickChange reads (match ID, player slot, team ID) back from the Tag.
+                        cmi.Tag = Tuple.Create(SelectedMatch.ID, 1, this.TeamOneID);
+                        cmi.Click += this.mi_ClickChange;
+                        cm.Items.Add(cmi);
+
+                        cmi = new MenuItem();
+                        cmi.Header = Classes.Session.GetString("ST0000440") + ": " + (SelectedMatch.PlayerTwo != null ? SelectedMatch.PlayerTwo.ShortName : "");
+                        cmi.Tag = Tuple.Create(SelectedMatch.ID, 2, this.TeamTwoID);
+                        cmi.Click += this.mi_ClickChange;
+                        cm.Items.Add(cmi);
+                    } else {
+                        cmi = new MenuItem();
+                        cmi.Header = Classes.Session.GetString("ST0000128");
+                        // mi_ClickRevert reads the match ID back as a boxed long.
+                        cmi.Tag = SelectedMatch.ID.Value;
+                        cmi.Click += this.mi_ClickRevert;
+                        cm.Items.Add(cmi);
+                    }
+
+                    cm.IsOpen = true;
+                }
+            }
+        }
+
         private void mi_ClickChange(object sender, RoutedEventArgs e) {
             // Item1 is the match ID, Item2 the player slot (1 or 2) and Item3 the value handed to
             // PlayerSelection. Item3 must not be null.

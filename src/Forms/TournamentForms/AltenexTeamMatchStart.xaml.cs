@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
+using System.Windows.Media;
 using MahApps.Metro.Controls;
 using System.Windows.Controls;
 
@@ -26,6 +29,41 @@ namespace PoolTournament2.Forms.TournamentForms {
         private long TeamMatchID;
         private string TeamOne;
         private string TeamTwo;
+
+        /// <summary>
+        /// Shows both teams' players in the three line-up combos of each side and every hall in
+        /// lstHalls (Tag = hall ID). HallID stays 0 until OK passes, so Cancel starts nothing.
+        /// </summary>
+        public AltenexTeamMatchStart(PoolTournamentDataContext Context, TeamMatch Match) {
+            InitializeComponent();
+
+            TeamMatchID = Match.ID.Value;
+            TeamOne = Match.TeamListOne.Team.Name;
+            TeamTwo = Match.TeamListTwo.Team.Name;
+            lblTeamOne.Content = TeamOne;
+            lblTeamTwo.Content = TeamTwo;
+
+            foreach (Player player in Match.TeamListOne.TeamListMembers.Select(a => a.Player).OrderBy(a => a.Surname).ThenBy(a => a.Name)) {
+                cmbPlayerOne1.Items.Add(GetComboItem(player));
+                cmbPlayerOne2.Items.Add(GetComboItem(player));
+                cmbPlayerOne3.Items.Add(GetComboItem(player));
+            }
+
+            foreach (Player player in Match.TeamListTwo.TeamListMembers.Select(a => a.Player).OrderBy(a => a.Surname).ThenBy(a => a.Name)) {
+                cmbPlayerTwo1.Items.Add(GetComboItem(player));
+                cmbPlayerTwo2.Items.Add(GetComboItem(player));
+                cmbPlayerTwo3.Items.Add(GetComboItem(player));
+            }
+
+            foreach (Hall hall in Context.Halls.OrderBy(a => a.Name)) {
+                ListViewItem item = new ListViewItem();
+                item.Content = hall.Name;
+                item.Tag = hall.ID;
+                lstHalls.Items.Add(item);
+            }
+
+            Session.TranslateWindow(this, new List<Visual>() { tabMain, groupBox1, groupBox2, button1, button2 });
+        }
 
         /// <summary>
         /// Save reads Tag back as long?, so the ID must be boxed as a long or reading it throws.
@@ -85,6 +123,10 @@ namespace PoolTournament2.Forms.TournamentForms {
         }
         private void button1_Click(object sender, RoutedEventArgs e) {
             if (Save()) { Close(); }
+        }
+
+        private void button2_Click(object sender, RoutedEventArgs e) {
+            Close();
         }
     }
 }

@@ -19,6 +19,26 @@ namespace PoolTournament2.Forms.TournamentForms
         public Dictionary<long, int> DrawPositions = null;
         private long TournamentID;
 
+        /// <summary>
+        /// Asks for the standings (a season of a serie, or one tournament) that give the draw
+        /// positions of the tournament's players.
+        /// </summary>
+        public DrawPosition(long TournamentID)
+        {
+            InitializeComponent();
+
+            this.TournamentID = TournamentID;
+
+            Classes.Session.TranslateWindow(this, new List<System.Windows.Media.Visual>()
+            {
+                this.tabPlayer,
+                this.rbtSeason,
+                this.rbtTournament,
+                this.btnOK,
+                this.btnCancel
+            });
+        }
+
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
             if (Save())

@@ -1,6 +1,8 @@
 namespace PoolTournament2.Forms.TournamentForms {
     using System;
+    using System.Linq;
     using MahApps.Metro.Controls;
+    using PoolTournament2.Data;
     using System.Windows;
     using System.Windows.Controls;
 
@@ -10,6 +12,25 @@ namespace PoolTournament2.Forms.TournamentForms {
     public partial class PlayerSelection : MetroWindow {
         public PlayerSelection() {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Lists the players of the team's active team lists; each item's Tag is the player ID.
+        /// </summary>
+        public PlayerSelection(PoolTournamentDataContext Context, long TeamID) {
+            InitializeComponent();
+
+            var Players = (from a in Context.TeamListMembers
+                           where a.TeamList.TeamID == TeamID && a.TeamList.Active
+                           orderby a.Player.Surname, a.Player.Name
+                           select a.Player).ToList();
+
+            foreach (Player Player in Players) {
+                ListViewItem Item = new ListViewItem();
+                Item.Content = Player.ShortName;
+                Item.Tag = Player.ID;
+                lstSelection.Items.Add(Item);
+            }
         }
 
         public Int64? SelectedPlayer { get; set; }

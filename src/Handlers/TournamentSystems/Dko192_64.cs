@@ -4,14 +4,11 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using Excel = Microsoft.Office.Interop.Excel;
 
 using PoolTournament2.Classes;
 using PoolTournament2.Data;
 using PoolTournament2.Classes.Objects;
 using PoolTournament2.Controls;
-using PoolTournament2.Handlers.DataHandling;
-using PoolTournament2.SoftwareCoreTo.Access;
 
 using MahApps.Metro.Controls.Dialogs;
 using MahApps.Metro.Controls;

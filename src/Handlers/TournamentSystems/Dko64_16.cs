@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace PoolTournament2.Handlers.TournamentSystems
 {
     /// <summary>

@@ -494,9 +494,9 @@ namespace PoolTournament2.Handlers.TournamentSystems
 				Result2.Place = 1;
 			}
 
-			// There are 21 matches in total, so 11 wins is a majority that cannot be caught. The
-			// check is for exactly 11, and Closed is set back to false while neither team has 11.
-			Tournament.Closed = Result1.Wins == 11 || Result2.Wins == 11;
+			// There are 21 matches in total, so 11 wins is a majority that cannot be caught. Closed
+			// stays false while neither team has 11.
+			Tournament.Closed = Result1.Wins >= 11 || Result2.Wins >= 11;
 		}
 
 		/// <summary>

@@ -2,18 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using PoolTournament2.Handlers.Classes;
 using PoolTournament2.Data;
 using PoolTournament2.Classes;
 using PoolTournament2.Classes.Objects;
 using System.Windows.Controls;
 using PoolTournament2.Controls;
 using System.Windows;
-using PoolTournament2.Classes.Enum;
 using PoolTournament2.Handlers.TournamentSystems;
 using System.Windows.Media;
 using PoolTournament2.Forms.TournamentForms;
-using PoolTournament2.Handlers.TournamentSystems.PrintClasses;
 using System.Windows.Input;
 
 namespace PoolTournament2.Handlers.TournamentSystems

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using PoolTournament2.Forms.TournamentForms;
-using PoolTournament2.Handlers.Classes;
 using PoolTournament2.Classes;
 using PoolTournament2.Classes.Objects;
 using PoolTournament2.Data;
@@ -45,12 +44,12 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 // generate ends up in the catch and is reported as a missing handler.
                 ITableAndKo TableHandler = (ITableAndKo)ObjHandle.Unwrap();
 
-                // The form values are nullable and are cast to int here, so every setting must
+                // The form values are nullable and are cast to short here, so every setting must
                 // have been filled in before the form closed with a system selected.
-                TableHandler.GenerateMatches(Context, Tournament, (int)PropertiesForm._tableGroupsCount,
-                    (int)PropertiesForm._tableGroupsTarget, (int)PropertiesForm._advancePlayers,
-                    (int)PropertiesForm._koTarget, (int)PropertiesForm._koQfTarget,
-                    (int)PropertiesForm._koSfTarget, (int)PropertiesForm._koFTarget);
+                TableHandler.GenerateMatches(Context, Tournament, (short)PropertiesForm._tableGroupsCount,
+                    (short)PropertiesForm._tableGroupsTarget, (short)PropertiesForm._advancePlayers,
+                    (short)PropertiesForm._koTarget, (short)PropertiesForm._koQfTarget,
+                    (short)PropertiesForm._koSfTarget, (short)PropertiesForm._koFTarget);
             }
             catch
             {

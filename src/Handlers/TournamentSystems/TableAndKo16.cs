@@ -101,6 +101,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 tMatch.MatchNumber = pre + i;
                 tMatch.Status = NormalStatus;
                 tMatch.Group = GroupCount + 1;
+                tMatch.Target = KoTarget;
 
                 tMatch.PlayerOneFromMatch = null;
                 tMatch.PlayerTwoFromMatch = null;
@@ -127,6 +128,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 qfMatch.MatchNumber = pre + i;
                 qfMatch.Status = NormalStatus;
                 qfMatch.Group = GroupCount + 1;
+                qfMatch.Target = KoQfTarget;
 
                 // Quarter-final i takes the winners of matches 2i-1 and 2i: match 9 takes 1 and 2,
                 // and match 12 takes 7 and 8. The lookup is limited to the bracket group because
@@ -156,6 +158,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 sfMatch.MatchNumber = pre + i;
                 sfMatch.Status = NormalStatus;
                 sfMatch.Group = GroupCount + 1;
+                sfMatch.Target = KoSfTarget;
 
                 // Semi-final i takes the winners of matches 2i+7 and 2i+8: match 13 takes 9 and
                 // 10, and match 14 takes 11 and 12. The quarter-finals must already be in
@@ -185,6 +188,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 fMatch.MatchNumber = pre + i;
                 fMatch.Status = NormalStatus;
                 fMatch.Group = GroupCount + 1;
+                fMatch.Target = KoFTarget;
 
                 // The final, match 15, takes the two semi-final winners, 13 and 14.
                 fMatch.PlayerOneFromMatch = Tournament.Matches.Where(a => a.MatchNumber == 13 && a.Group == GroupCount + 1).Single();
@@ -247,7 +251,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
         private ScrollViewer GenerateTableContent(PoolTournamentDataContext Context, Tournament Tournament, Int32 GroupNumber)
         {
             ScrollViewer ScrollViewer = new ScrollViewer();
-            BaseTournamentSystem.SetMainScroll(ScrollViewer);
+            SetMainScroll(ScrollViewer);
            
             Canvas TableCanvas = new Canvas();
  
@@ -353,7 +357,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
         protected ScrollViewer GenerateMatchesContent(PoolTournamentDataContext Context, Tournament Tournament)
         {
             ScrollViewer ContentViewer = new ScrollViewer();
-            BaseTournamentSystem.SetMainScroll(ContentViewer);
+            SetMainScroll(ContentViewer);
 
             Canvas ListCanvas = new Canvas();
             this.ListCanvas = ListCanvas;

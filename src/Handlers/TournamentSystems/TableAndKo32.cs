@@ -25,6 +25,14 @@ namespace PoolTournament2.Handlers.TournamentSystems
 
         #region :: Override ::
         /// <summary>
+        /// Not used: TableAndKo starts the tournament and calls GenerateMatches.
+        /// </summary>
+        public override void StartTournament(PoolTournamentDataContext Context, Tournament Tournament)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
         /// Returns a list of TabItems to render to the user.
         /// Usually this method is overridden to return custom TabItems depending on the tournament
         /// </summary>
@@ -208,6 +216,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 Match.MatchNumber = Offset + (i);
                 Match.Status = WaitingToPlayStatus;
                 Match.Group = GroupCount + 1;
+                Match.Target = KoTarget;
 
                 //bye's
                 Match.PlayerOneFromMatch = null;
@@ -236,6 +245,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 Match.MatchNumber = Offset + (i);
                 Match.Status = WaitingToPlayStatus;
                 Match.Group = GroupCount + 1;
+                Match.Target = KoTarget;
 
                 //bye's
                 Match.PlayerOneFromMatch = Tournament.Matches.Where(a => a.MatchNumber == (i * 2) - 1 && a.Group == GroupCount + 1).Single(); ;
@@ -260,6 +270,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 Match.MatchNumber = Offset + (i);
                 Match.Status = WaitingToPlayStatus;
                 Match.Group = GroupCount + 1;
+                Match.Target = KoQfTarget;
 
                 //bye's
                 Match.PlayerOneFromMatch = Tournament.Matches.Where(a => a.MatchNumber == (i * 2) + 15 && a.Group == GroupCount + 1).Single(); ;
@@ -285,6 +296,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 Match.MatchNumber = Offset + (i);
                 Match.Status = WaitingToPlayStatus;
                 Match.Group = GroupCount + 1;
+                Match.Target = KoSfTarget;
 
                 //bye's
                 Match.PlayerOneFromMatch = Tournament.Matches.Where(a => a.MatchNumber == (i * 2) + 23 && a.Group == GroupCount + 1).Single(); ;
@@ -310,6 +322,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 Match.MatchNumber = Offset + (i);
                 Match.Status = WaitingToPlayStatus;
                 Match.Group = GroupCount + 1;
+                Match.Target = KoFTarget;
 
                 //bye's
                 Match.PlayerOneFromMatch = Tournament.Matches.Where(a => a.MatchNumber == 29 && a.Group == GroupCount + 1).Single();
