@@ -39,16 +39,6 @@ namespace PoolTournament2.Forms.Common
         /// </summary>
         private bool Save()
         {
-            string Header = this.txtName.Text.ToString();
-            if (Header == null || Header.Length == 0)
-            {
-                this.lblError.Content = Classes.Session.GetString("ST0000176");
-                this.txtName.SelectAll();
-                this.txtName.Focus();
-                this.lblError.Visibility = Visibility.Visible;
-                return false;
-            }
-
             using (Data.PoolTournamentDataContext Context = new Data.PoolTournamentDataContext())
             {
                 Data.WebMessage Message;
@@ -63,7 +53,7 @@ namespace PoolTournament2.Forms.Common
                     Message.DtCr = DateTime.Now;
                     Context.WebMessages.InsertOnSubmit(Message);
                 }
-                Message.Header = Header;
+                Message.Header = this.txtName.Text;
                 Message.Message = this.txtMessage.Text;
 
                 if (this.chkAddVersion.IsChecked.Value)
