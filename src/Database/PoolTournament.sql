@@ -522,6 +522,21 @@ SELECT h.[id], a.[id] FROM [Hall] h, [Account] a WHERE h.[name] = N'Main hall' A
 -- The default language of the login window (App reads EN when the registry has none).
 INSERT INTO [Language] ([code], [description]) VALUES (N'EN', N'English');
 
+-- Default texts of the string codes that came with the tournament window and its forms; the
+-- other codes come with the language import.
+INSERT INTO [StringCode] ([code], [defaultstring]) VALUES
+    (N'ST0000420', N'Start'),
+    (N'ST0000421', N'Players'),
+    (N'ST0000440', N'Change player'),
+    (N'ST0000441', N'There are no matches to print.'),
+    (N'ST0000500', N'Add'),
+    (N'ST0000501', N'Remove'),
+    (N'ST0000502', N'Draw'),
+    (N'ST0000503', N'Draw by standings'),
+    (N'ST0000504', N'Edit tournament'),
+    (N'ST0000505', N'Choose an entry fee. A tournament without entry fees takes no entrants; add one with Edit tournament.'),
+    (N'ST0000506', N'No system size takes {0} entrants.');
+
 -- The team systems look up the disciplines named 8, 9 and 10.
 INSERT INTO [Discipline] ([name], [description], [translationstring]) VALUES
     (N'8', N'8-ball', N''),
