@@ -415,10 +415,7 @@ CREATE TABLE [Boundery] (
 GO
 
 -- Foreign keys: every child-to-parent link of the mapping, except
---   * Attendance/TeamAttendance.tournamentpaymentid, which hold 0 or NULL for "no payment";
---   * DoublesMatch.tournamentgroupid, teammatchid, playeronefrommatchid and
---     playertwofrommatchid: deleting a draw (BaseTournamentSystem.10.cs) deletes the
---     tournament groups, team matches and matches but keeps the doubles matches.
+--   * Attendance/TeamAttendance.tournamentpaymentid, which hold 0 or NULL for "no payment".
 ALTER TABLE [Hall] ADD CONSTRAINT [FK_Hall_countryid] FOREIGN KEY ([countryid]) REFERENCES [Country] ([id]);
 ALTER TABLE [Right] ADD CONSTRAINT [FK_Right_hallid] FOREIGN KEY ([hallid]) REFERENCES [Hall] ([id]);
 ALTER TABLE [Right] ADD CONSTRAINT [FK_Right_accountid] FOREIGN KEY ([accountid]) REFERENCES [Account] ([id]);
@@ -470,6 +467,10 @@ ALTER TABLE [DoublesMatch] ADD CONSTRAINT [FK_DoublesMatch_playertwo1id] FOREIGN
 ALTER TABLE [DoublesMatch] ADD CONSTRAINT [FK_DoublesMatch_playertwo2id] FOREIGN KEY ([playertwo2id]) REFERENCES [Player] ([id]);
 ALTER TABLE [DoublesMatch] ADD CONSTRAINT [FK_DoublesMatch_statusid] FOREIGN KEY ([statusid]) REFERENCES [Status] ([id]);
 ALTER TABLE [DoublesMatch] ADD CONSTRAINT [FK_DoublesMatch_disciplineid] FOREIGN KEY ([disciplineid]) REFERENCES [Discipline] ([id]);
+ALTER TABLE [DoublesMatch] ADD CONSTRAINT [FK_DoublesMatch_tournamentgroupid] FOREIGN KEY ([tournamentgroupid]) REFERENCES [TournamentGroup] ([id]);
+ALTER TABLE [DoublesMatch] ADD CONSTRAINT [FK_DoublesMatch_teammatchid] FOREIGN KEY ([teammatchid]) REFERENCES [TeamMatch] ([id]);
+ALTER TABLE [DoublesMatch] ADD CONSTRAINT [FK_DoublesMatch_playeronefrommatchid] FOREIGN KEY ([playeronefrommatchid]) REFERENCES [Match] ([id]);
+ALTER TABLE [DoublesMatch] ADD CONSTRAINT [FK_DoublesMatch_playertwofrommatchid] FOREIGN KEY ([playertwofrommatchid]) REFERENCES [Match] ([id]);
 ALTER TABLE [TeamMatch] ADD CONSTRAINT [FK_TeamMatch_tournamentid] FOREIGN KEY ([tournamentid]) REFERENCES [Tournament] ([id]);
 ALTER TABLE [TeamMatch] ADD CONSTRAINT [FK_TeamMatch_tableid] FOREIGN KEY ([tableid]) REFERENCES [Table] ([id]);
 ALTER TABLE [TeamMatch] ADD CONSTRAINT [FK_TeamMatch_teamlistoneid] FOREIGN KEY ([teamlistoneid]) REFERENCES [TeamList] ([id]);

@@ -45,6 +45,7 @@ namespace PoolTournament2.Handlers
 
                     PoolTournamentData.Matches.DeleteAllOnSubmit (PoolTournamentData.Matches.Where(a => a.TournamentID == TournamentID).ToList());
                     PoolTournamentData.TeamMatches.DeleteAllOnSubmit (PoolTournamentData.TeamMatches.Where(a => a.TournamentID == TournamentID).ToList());
+                    PoolTournamentData.DoublesMatches.DeleteAllOnSubmit (PoolTournamentData.DoublesMatches.Where(a => a.TournamentID == TournamentID).ToList());
                     PoolTournamentData.TeamResults.DeleteAllOnSubmit (PoolTournamentData.TeamResults.Where(a => a.TournamentID == TournamentID).ToList());
 
                     PoolTournamentData.TournamentGroups.DeleteAllOnSubmit (PoolTournamentData.TournamentGroups.Where(a => a.TournamentID == TournamentID).ToList());
@@ -99,6 +100,7 @@ namespace PoolTournament2.Handlers
 
                         Tournament = null;
                         Tab = null;
+                        InitializeTournament();
                     }
                 }
             }

@@ -132,32 +132,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
 				});
 			}
 
-			foreach (Match Match in Context.Matches.Where(a => a.TournamentID == Tournament.ID).ToList())
-			{
-				Result.Add(new MatchInfo
-				{
-					TournamentID = Match.TournamentID,
-					MatchID = Match.ID,
-					MatchNumber = Match.MatchNumber,
-					GroupNumber = Match.Group,
-					StatusCode = Match.Status.Code,
-					TableNumber = Match.Table != null ? Match.Table.Number : (int?)null,
-					Target = Match.Target,
-					PlayerOneID = Match.PlayerOneID,
-					PlayerOneName = Match.PlayerOne != null ? Match.PlayerOne.ShortName : null,
-					PlayerOneClub = Match.PlayerOne != null && Match.PlayerOne.Club != null ? Match.PlayerOne.Club.Name : null,
-					PlayerOneResult = Match.PlayerOneResult,
-					PlayerOneMissing = Match.PlayerOneMissing,
-					PlayerTwoID = Match.PlayerTwoID,
-					PlayerTwoName = Match.PlayerTwo != null ? Match.PlayerTwo.ShortName : null,
-					PlayerTwoClub = Match.PlayerTwo != null && Match.PlayerTwo.Club != null ? Match.PlayerTwo.Club.Name : null,
-					PlayerTwoResult = Match.PlayerTwoResult,
-					PlayerTwoMissing = Match.PlayerTwoMissing,
-					StartDate = Match.StartDate,
-					LoggedDate = Match.LoggedDate,
-					EndDate = Match.EndDate
-				});
-			}
+			Result.AddRange(GetMatchInfos(Context, Tournament));
 
 			return Result.OrderBy(a => a.MatchNumber).ToList();
 		}

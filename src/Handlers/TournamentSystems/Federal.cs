@@ -43,6 +43,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
 			Group = new TournamentGroup();
 			Group.Name = "";
 			Group.Number = 1;
+			Group.Tournament = Tournament;
 			Group.TournamentPart = Part;
 			Context.TournamentGroups.InsertOnSubmit(Group);
 
