@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
-using System.Windows.Media.Media3D;
 
 namespace MahApps.Metro.Controls
 {
@@ -37,7 +36,7 @@ namespace MahApps.Metro.Controls
         {
             var children = new List<DependencyObject>();
 
-            if (parent is Visual || parent is Visual3D)
+            if (parent is Visual)
             {
                 int count = VisualTreeHelper.GetChildrenCount(parent);
                 for (int i = 0; i < count; i++)
