@@ -77,13 +77,13 @@ namespace PoolTournament2.Classes
         }
         /// <summary>
         /// Fills the translation table for the language with that code. A code with no
-        /// translation in that language gets its default text.
+        /// translation in that language gets its default text; of several, the last one stored.
         /// </summary>
         public static void LoadLanguage(string LanguageCode)
         {
             using (var db = new PoolTournamentDataContext())
             {
-                var Translations = (from a in db.LanguageStrings where a.Language.Code == LanguageCode select a).ToDictionary(a => a.StringCodeID, a => a.Translation);
+                var Translations = (from a in db.LanguageStrings where a.Language.Code == LanguageCode orderby a.ID select a).ToList().GroupBy(a => a.StringCodeID).ToDictionary(a => a.Key, a => a.Last().Translation);
                 DictLanguage = new Dictionary<string, string>();
                 foreach (var Code in db.StringCodes.ToList())
                 {

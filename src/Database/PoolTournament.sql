@@ -551,7 +551,9 @@ INSERT INTO [Discipline] ([name], [description], [translationstring]) VALUES
 --     range of players who advance to the KO.
 --   * Double KO has no class of its own: at start the tournament window offers its children
 --     through SystemSelection; minplayers and maxplayers are the registered players the
---     bracket takes (more than half of it, so that no first-round match is two byes).
+--     bracket takes (more than half of it, so that no first-round match is two byes; 32/16
+--     and 128/64 at least three quarters, as a draw match closed as a bye hands its player on
+--     to no later match).
 INSERT INTO [System] ([name], [code], [classname], [minplayers], [maxplayers], [parentsystemid], [selectable], [translationstring]) VALUES
     (N'Round robin', N'RR', N'PoolTournament2.Handlers.TournamentSystems.RoundRobin', NULL, NULL, NULL, 1, N''),
     (N'Table and KO', N'TKO', N'PoolTournament2.Handlers.TournamentSystems.TableAndKo', NULL, NULL, NULL, 1, N''),
@@ -567,11 +569,11 @@ FROM (VALUES
     (N'DKO', N'Double KO 16/4', N'DKO16_4', N'PoolTournament2.Handlers.TournamentSystems.Dko16_4', 9, 16),
     (N'DKO', N'Double KO 32/4', N'DKO32_4', N'PoolTournament2.Handlers.TournamentSystems.Dko32_4', 17, 32),
     (N'DKO', N'Double KO 32/8', N'DKO32_8', N'PoolTournament2.Handlers.TournamentSystems.Dko32_8', 17, 32),
-    (N'DKO', N'Double KO 32/16', N'DKO32_16', N'PoolTournament2.Handlers.TournamentSystems.Dko32_16', 17, 32),
+    (N'DKO', N'Double KO 32/16', N'DKO32_16', N'PoolTournament2.Handlers.TournamentSystems.Dko32_16', 24, 32),
     (N'DKO', N'Double KO 64/8', N'DKO64_8', N'PoolTournament2.Handlers.TournamentSystems.Dko64_8', 33, 64),
     (N'DKO', N'Double KO 64/16', N'DKO64_16', N'PoolTournament2.Handlers.TournamentSystems.Dko64_16', 33, 64),
     (N'DKO', N'Double KO 128/32', N'DKO128_32', N'PoolTournament2.Handlers.TournamentSystems.Dko128_32', 65, 128),
-    (N'DKO', N'Double KO 128/64', N'DKO128_64', N'PoolTournament2.Handlers.TournamentSystems.Dko128_64', 65, 128),
+    (N'DKO', N'Double KO 128/64', N'DKO128_64', N'PoolTournament2.Handlers.TournamentSystems.Dko128_64', 96, 128),
     (N'DKO', N'Double KO 192/32', N'DKO192_32', N'PoolTournament2.Handlers.TournamentSystems.Dko192_32', 129, 192),
     (N'DKO', N'Double KO 192/64', N'DKO192_64', N'PoolTournament2.Handlers.TournamentSystems.Dko192_64', 129, 192),
     (N'DKO', N'2 x Double KO 64 + KO 16', N'DKO2X64_16', N'PoolTournament2.Handlers.TournamentSystems.TwoDkoOneSko64_16', 65, 128)

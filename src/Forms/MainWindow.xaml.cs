@@ -1024,8 +1024,7 @@ namespace PoolTournament2.Forms
         /// <param name="e"></param>
         private void tabAdministration_Loaded(object sender, RoutedEventArgs e)
         {
-            // Loaded fires again whenever the tab is reselected, so the user list is reloaded each
-            // time the tab is shown.
+            // Loaded fires once; the user forms reload the list when they close.
             RefreshUsers();
         }
 
@@ -1082,7 +1081,10 @@ namespace PoolTournament2.Forms
             UserDetails form = new UserDetails();
 
             // Show form
-            form.Show();
+            form.ShowDialog();
+
+            // Refresh
+            RefreshUsers();
         }
 
         /// <summary>
@@ -1110,7 +1112,7 @@ namespace PoolTournament2.Forms
                 UserDetails form = new UserDetails(ID);
 
                 // Show form
-                form.Show();
+                form.ShowDialog();
             }
 
             // Refresh

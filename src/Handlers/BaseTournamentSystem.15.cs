@@ -125,10 +125,12 @@ namespace PoolTournament2.Handlers
 
                     foreach (var a in availableMatches)
                     {
-                        if (a.StatusID != Status.ID)
+                        // A match settled as a bye (done, one side empty) is not a played one.
+                        if (a.StatusID != Status.ID && !(a.Status.Code == "D" && (a.PlayerOneID == null || a.PlayerTwoID == null)))
                         {
                             // Any later match already under way or played that shares a player
-                            // blocks the reset. Waiting ones only lose the players sent on below.
+                            // blocks the reset. Waiting ones and byes only lose the players sent
+                            // on below.
                             if (a.PlayerOneID == Match.PlayerOneID || a.PlayerOneID == Match.PlayerTwoID || a.PlayerTwoID == Match.PlayerOneID || a.PlayerTwoID == Match.PlayerTwoID)
                             {
                                 allEnded = false;
@@ -184,6 +186,15 @@ namespace PoolTournament2.Handlers
 
                                 result = null;
                             }
+                        }
+
+                        // A bye that lost its player goes back to waiting, so that FinishMatches
+                        // settles it again after the replay.
+                        foreach (var bye in matches.Where(a => a.StatusID != Status.ID))
+                        {
+                            bye.Status = Status;
+                            bye.PlayerOneResult = 0;
+                            bye.PlayerTwoResult = 0;
                         }
 
                         // Both players' results are removed even if neither appears in a later

@@ -86,8 +86,8 @@ namespace PoolTournament2.Handlers
                         // Maps the pick order i onto 1..maxCount. Example: maxCount 10 and a
                         // 6-match group give (9/5)*(i-1) rounded, plus 1, which is 1, 3, 5, 6, 8,
                         // 10. Math.Round on decimal rounds halves to even, so 3.5 becomes 4 and
-                        // 4.5 becomes 4.
-                        nextMatch.Item1.MatchNumber = (Convert.ToInt32(Math.Round(((decimal)(maxCount - 1) / (decimal)(tournamentGroup.Matches.Count - 1)) * (i - 1))) + 1);
+                        // 4.5 becomes 4. A group's only match gets number 1.
+                        nextMatch.Item1.MatchNumber = tournamentGroup.Matches.Count == 1 ? 1 : (Convert.ToInt32(Math.Round(((decimal)(maxCount - 1) / (decimal)(tournamentGroup.Matches.Count - 1)) * (i - 1))) + 1);
 
                         // Record the scaled number, not i, so rest is measured on the same scale
                         // that later groups share.

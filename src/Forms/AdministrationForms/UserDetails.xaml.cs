@@ -255,7 +255,8 @@ namespace PoolTournament2.Forms.AdministrationForms
                 // if this is a new user, we are adding it, else we are updating existing user
                 if (isNewUser)
                 {
-                    dc.Accounts.InsertOnSubmit(new Account { Name = txtName.Text, Login = txtLogin.Text, Surname = txtSurname.Text, Password = GetMd5Hash(MD5.Create(), txtPassword.Password), IsAdmin = isAdministratorCheckBox.IsChecked ?? false });
+                    user = new Account { Name = txtName.Text, Login = txtLogin.Text, Surname = txtSurname.Text, Password = GetMd5Hash(MD5.Create(), txtPassword.Password), IsAdmin = isAdministratorCheckBox.IsChecked ?? false };
+                    dc.Accounts.InsertOnSubmit(user);
                 }
                 else
                 {
@@ -282,6 +283,15 @@ namespace PoolTournament2.Forms.AdministrationForms
                     lblError.Visibility = Visibility.Visible;
 
                     return false;
+                }
+
+                // From now on the form edits the saved user, so its halls can be given
+                if (isNewUser)
+                {
+                    isNewUser = false;
+                    UserId = user.ID;
+                    tabHalls.IsEnabled = true;
+                    RefreshHost();
                 }
 
                 return true;

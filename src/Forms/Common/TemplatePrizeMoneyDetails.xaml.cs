@@ -65,7 +65,7 @@ namespace PoolTournament2.Forms.Common
                 // jackpot.
                 if (PrizeMoneyTemplate.IsJackpot) rbtJackpot.IsChecked = true;
                 else if (PrizeMoneyTemplate.StaysInClub) rbtStays.IsChecked = true;
-                else rbtWin.IsChecked = true;
+                else { rbtWin.IsChecked = true; if (PrizeMoneyTemplate.Place != null) txtPlace.Text = PrizeMoneyTemplate.Place.ToString(); }
                 if (PrizeMoneyTemplate.SubstractAbsolute) rbtAbsolute.IsChecked = true;
                 else rbtPercent.IsChecked = true;
             }

@@ -18,6 +18,8 @@ namespace PoolTournament2.Forms.Common
         public TournamentPrizeMoneyDetails()
         {
             InitializeComponent();
+            // Checked in code: from the XAML it fires before txtPlace exists.
+            rbtWin.IsChecked = true;
 
             List<Visual> LstVisual = new List<Visual>();
             LstVisual.Add(button1);

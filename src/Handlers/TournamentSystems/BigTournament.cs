@@ -188,7 +188,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
             oDialog.ShowDialog();
             if (!oDialog.SelectedNumber.HasValue)
             {
-                throw new Exception(Session.GetString(""));
+                return;
             }
 
             // Takes the count from the dialog's text box. Text that is not a number makes
