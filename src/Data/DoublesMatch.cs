@@ -95,7 +95,7 @@ namespace PoolTournament2.Data
 		[Column(Name="drawtarget", CanBeNull=false, UpdateCheck=UpdateCheck.Never)]
 		public bool DrawTarget;
 		
-		[Column(Name="accesscode", CanBeNull=false, UpdateCheck=UpdateCheck.Never)]
+		[Column(Name="accesscode", CanBeNull=true, UpdateCheck=UpdateCheck.Never)]
 		public string AccessCode;
 		
 		[Column(Name="teammatchid", CanBeNull=true, UpdateCheck=UpdateCheck.Never)]

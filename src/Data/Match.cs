@@ -107,11 +107,7 @@ namespace PoolTournament2.Data
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="drawtarget", CanBeNull=false, UpdateCheck=global::System.Data.Linq.Mapping.UpdateCheck.Never)]
 		public bool DrawTarget;
 		
-		/// <summary>
-		/// This column is declared non-null, so a match must carry an AccessCode string before it
-		/// is inserted.
-		/// </summary>
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="accesscode", CanBeNull=false, UpdateCheck=global::System.Data.Linq.Mapping.UpdateCheck.Never)]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="accesscode", CanBeNull=true, UpdateCheck=global::System.Data.Linq.Mapping.UpdateCheck.Never)]
 		public string AccessCode;
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="teammatchid", CanBeNull = true, UpdateCheck=global::System.Data.Linq.Mapping.UpdateCheck.Never)]

@@ -57,7 +57,7 @@ namespace PoolTournament2.Data
 		public bool Draw;
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="drawtarget", CanBeNull=false, UpdateCheck=UpdateCheck.Never)]
 		public bool DrawTarget;
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="accesscode", CanBeNull=false, UpdateCheck=UpdateCheck.Never)]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="accesscode", CanBeNull=true, UpdateCheck=UpdateCheck.Never)]
 		public string AccessCode;
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="startdate", CanBeNull=true, UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<DateTime> StartDate;
@@ -66,10 +66,9 @@ namespace PoolTournament2.Data
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="enddate", CanBeNull=true, UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<DateTime> EndDate;
 		/// <summary>
-		/// The column is declared non-nullable while the field is long?, so a HallID of null cannot
-		/// be stored. The Hall setter writes 0, not null, when cleared.
+		/// Null until the match is started. The Hall setter writes 0, not null, when cleared.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="hallid", CanBeNull=false, UpdateCheck=UpdateCheck.Never)]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="hallid", CanBeNull=true, UpdateCheck=UpdateCheck.Never)]
 		public long? HallID;
 		private EntityRef<TournamentGroup> _tournamentgroup;
 		private EntityRef<PoolTournament2.Data.TeamList> _teamListOne;

@@ -23,44 +23,24 @@ namespace PoolTournament2.Tests
         }
 
         /// <summary>
-        /// Every Table property of the context maps to a table with a key, and each of its
-        /// associations resolves its keys and the type on the other side.
-        /// </summary>
-        [Fact]
-        public void MappingBuildsForEveryExposedTable()
-        {
-            using (var context = new PoolTournamentDataContext())
-            {
-                var tables = typeof(PoolTournamentDataContext).GetProperties().Where(a => a.PropertyType.IsGenericType && a.PropertyType.GetGenericTypeDefinition() == typeof(Table<>)).ToList();
-                Assert.Equal(38, tables.Count);
-                foreach (var property in tables)
-                {
-                    var metaType = context.Mapping.GetMetaType(property.PropertyType.GetGenericArguments()[0]);
-                    Assert.NotNull(metaType.Table);
-                    Assert.NotEmpty(metaType.IdentityMembers);
-                    foreach (var association in metaType.Associations)
-                    {
-                        Assert.NotEmpty(association.ThisKey);
-                        Assert.NotEmpty(association.OtherKey);
-                        Assert.NotNull(association.OtherType.Table);
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// The schema script creates each mapped table with each mapped column, and a column is
-        /// nullable wherever the mapping lets the program write null (keys aside).
+        /// The schema script creates each mapped table with each mapped column, in the SQL type
+        /// LINQ to SQL reads for the member's C# type, IDENTITY exactly where the mapping says
+        /// IsDbGenerated, and NULL wherever the mapping lets the program write null (keys aside).
         /// </summary>
         [Fact]
         public void SchemaScriptDefinesEveryMappedColumn()
         {
+            var sqlTypes = new Dictionary<Type, string>
+            {
+                { typeof(long), "bigint" }, { typeof(int), "int" }, { typeof(short), "smallint" }, { typeof(bool), "bit" },
+                { typeof(double), "float" }, { typeof(decimal), "decimal" }, { typeof(string), "nvarchar" }, { typeof(DateTime), "datetime" },
+            };
             string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PoolTournament.sql"));
-            var columns = new Dictionary<string, Dictionary<string, bool>>(StringComparer.OrdinalIgnoreCase);
+            var columns = new Dictionary<string, Dictionary<string, (string Type, bool Identity, bool Null)>>(StringComparer.OrdinalIgnoreCase);
             foreach (System.Text.RegularExpressions.Match table in Regex.Matches(script, @"CREATE TABLE \[(\w+)\] \((.*?)\n\);", RegexOptions.Singleline))
             {
-                columns[table.Groups[1].Value] = Regex.Matches(table.Groups[2].Value, @"^\s*\[(\w+)\][^\n]*?\b(NOT NULL|NULL)\b", RegexOptions.Multiline)
-                    .Cast<System.Text.RegularExpressions.Match>().ToDictionary(a => a.Groups[1].Value, a => a.Groups[2].Value == "NULL", StringComparer.OrdinalIgnoreCase);
+                columns[table.Groups[1].Value] = Regex.Matches(table.Groups[2].Value, @"^\s*\[(\w+)\] (\w+)(?:\([\w,]+\))?( IDENTITY\(\d+,\d+\))? (NOT NULL|NULL)\b", RegexOptions.Multiline)
+                    .Cast<System.Text.RegularExpressions.Match>().ToDictionary(a => a.Groups[1].Value, a => (a.Groups[2].Value, a.Groups[3].Success, a.Groups[4].Value == "NULL"), StringComparer.OrdinalIgnoreCase);
             }
 
             using (var context = new PoolTournamentDataContext())
@@ -71,10 +51,13 @@ namespace PoolTournament2.Tests
                     foreach (var member in metaType.PersistentDataMembers.Where(a => !a.IsAssociation))
                     {
                         string name = metaType.Table.TableName + "." + member.MappedName;
-                        Assert.True(columns[metaType.Table.TableName].ContainsKey(member.MappedName), name);
+                        Assert.True(columns[metaType.Table.TableName].TryGetValue(member.MappedName, out var column), name);
+                        Assert.True(sqlTypes.TryGetValue(Nullable.GetUnderlyingType(member.Type) ?? member.Type, out string sqlType), name + ": no SQL type for " + member.Type);
+                        Assert.True(column.Type == sqlType, name + " must be " + sqlType + ", not " + column.Type);
+                        Assert.True(column.Identity == member.IsDbGenerated, name + (member.IsDbGenerated ? " must be IDENTITY" : " must not be IDENTITY"));
                         if (member.CanBeNull && !member.IsPrimaryKey)
                         {
-                            Assert.True(columns[metaType.Table.TableName][member.MappedName], name + " must be nullable");
+                            Assert.True(column.Null, name + " must be nullable");
                         }
                     }
                 }
@@ -82,24 +65,59 @@ namespace PoolTournament2.Tests
         }
 
         /// <summary>
-        /// LINQ to SQL pairs each association with the member on the other side that carries the
-        /// same name, and with no other.
+        /// The schema script gives every string code used in the program's source a default text,
+        /// so no window shows a bare code.
+        /// </summary>
+        [Fact]
+        public void SchemaScriptGivesEveryStringCodeADefaultText()
+        {
+            string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PoolTournament.sql"));
+            var seeded = new HashSet<string>(Regex.Matches(script, @"\(N'(ST\d{7})', N'[^']").Cast<System.Text.RegularExpressions.Match>().Select(a => a.Groups[1].Value));
+            string src = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "src"));
+            var used = Directory.GetFiles(src, "*.*", SearchOption.AllDirectories)
+                .Where(a => (a.EndsWith(".cs") || a.EndsWith(".xaml")) && !a.Substring(src.Length).StartsWith(Path.DirectorySeparatorChar + "obj") && !a.Substring(src.Length).StartsWith(Path.DirectorySeparatorChar + "bin"))
+                .SelectMany(a => Regex.Matches(File.ReadAllText(a), @"ST\d{7}").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value))
+                .Distinct().ToList();
+            Assert.NotEmpty(used);
+            Assert.Empty(used.Where(a => !seeded.Contains(a)));
+        }
+
+        /// <summary>
+        /// Every Table property of the context maps to a table with a key, and LINQ to SQL pairs
+        /// each association with the member on the other side whose keys mirror its own
+        /// (ThisKey and OtherKey swapped) and whose element type is this type, and with no other.
         /// </summary>
         [Fact]
         public void AssociationsPairWithTheirDeclaredReverseMember()
         {
             using (var context = new PoolTournamentDataContext())
             {
+                var tables = typeof(PoolTournamentDataContext).GetProperties().Where(a => a.PropertyType.IsGenericType && a.PropertyType.GetGenericTypeDefinition() == typeof(Table<>)).ToList();
+                Assert.Equal(38, tables.Count);
+                foreach (var property in tables)
+                {
+                    var metaType = context.Mapping.GetMetaType(property.PropertyType.GetGenericArguments()[0]);
+                    Assert.NotNull(metaType.Table);
+                    Assert.NotEmpty(metaType.IdentityMembers);
+                }
+
+                Func<IEnumerable<MetaDataMember>, string> keys = members => string.Join(",", members.Select(a => a.Name));
+                Func<Type, Type> element = type => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(EntitySet<>) ? type.GetGenericArguments()[0] : type;
                 foreach (var metaType in MappedTypes(context).Where(a => a.Type != typeof(Boundary) && a.Type != typeof(BoundaryType)))
                 {
                     foreach (var association in metaType.Associations)
                     {
-                        string name = association.ThisMember.Member.GetCustomAttribute<AssociationAttribute>().Name;
-                        var declared = association.OtherType.Type.GetMembers()
-                            .FirstOrDefault(a => a.GetCustomAttribute<AssociationAttribute>() != null && a.GetCustomAttribute<AssociationAttribute>().Name == name && a != association.ThisMember.Member);
                         string where = metaType.Type.Name + "." + association.ThisMember.Name;
-                        Assert.False(string.IsNullOrEmpty(name), where);
-                        Assert.Equal(declared == null ? null : declared.Name, association.OtherMember == null ? null : association.OtherMember.Name);
+                        Assert.NotEmpty(association.ThisKey);
+                        Assert.NotEmpty(association.OtherKey);
+                        Assert.NotNull(association.OtherType.Table);
+                        var mirrored = association.OtherType.Associations
+                            .Where(a => keys(a.ThisKey) == keys(association.OtherKey) && keys(a.OtherKey) == keys(association.ThisKey) && element(a.ThisMember.Type) == metaType.Type && a.ThisMember.Member != association.ThisMember.Member)
+                            .Select(a => a.ThisMember.Name).ToList();
+                        Assert.True(mirrored.Count <= 1, where + " mirrors " + string.Join(", ", mirrored));
+                        string expected = mirrored.SingleOrDefault();
+                        string paired = association.OtherMember == null ? null : association.OtherMember.Name;
+                        Assert.True(expected == paired, where + " is paired with " + (paired ?? "nothing") + ", its mirrored keys are on " + (expected ?? "nothing"));
                     }
                 }
             }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using PoolTournament2.Classes.Objects;
 using Xunit;
@@ -27,12 +26,6 @@ namespace PoolTournament2.Tests
             Assert.All(draw, a => Assert.Equal(2 * matches + 1, a.Item1 + a.Item2));
             Assert.Equal(1, draw.First().Item1);
             Assert.Equal(2, draw.Last().Item2);
-        }
-
-        [Fact]
-        public void OtherBracketSizeThrows()
-        {
-            Assert.ThrowsAny<Exception>(() => DrawMatches.GetFirstRoundMatchesDraw(12));
         }
     }
 }

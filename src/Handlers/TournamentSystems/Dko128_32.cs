@@ -379,7 +379,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
             CreateDkoSeparator(DkoMatchCanvas, "A2", 1200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 161).Single().Target);
             CreateDkoSeparator(DkoMatchCanvas, PoolTournament2.Classes.Session.GetString("ST0000006"), 1400, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 209).Single().Target);
             CreateDkoSeparator(DkoMatchCanvas, PoolTournament2.Classes.Session.GetString("ST0000005"), 1600, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 225).Single().Target);
-            CreateDkoSeparator(DkoMatchCanvas, PoolTournament2.Classes.Session.GetString("ST0000004"), 1800, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 233).Single().Target);
+            CreateDkoSeparator(DkoMatchCanvas, PoolTournament2.Classes.Session.GetString("ST0000003"), 1800, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 233).Single().Target);
             CreateDkoSeparator(DkoMatchCanvas, PoolTournament2.Classes.Session.GetString("ST0000002"), 2000, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 237).Single().Target);
             CreateDkoSeparator(DkoMatchCanvas, PoolTournament2.Classes.Session.GetString("ST0000001"), 2200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 239).Single().Target);
 

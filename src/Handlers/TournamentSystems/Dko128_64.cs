@@ -316,7 +316,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
             CreateDkoSeparator(Content, Session.GetString("ST0000007"), 800, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 161).Single().Target);
             CreateDkoSeparator(Content, Session.GetString("ST0000006"), 1000, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 193).Single().Target);
             CreateDkoSeparator(Content, Session.GetString("ST0000005"), 1200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 209).Single().Target);
-            CreateDkoSeparator(Content, Session.GetString("ST0000004"), 1400, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 217).Single().Target);
+            CreateDkoSeparator(Content, Session.GetString("ST0000003"), 1400, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 217).Single().Target);
             CreateDkoSeparator(Content, Session.GetString("ST0000002"), 1600, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 221).Single().Target);
             CreateDkoSeparator(Content, Session.GetString("ST0000001"), 1800, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 223).Single().Target);
             long Col = 411;

@@ -465,7 +465,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
             CreateDkoSeparator(DKOCanvas, "A3", 1600, Tournament.Matches.Single(a => a.Group == Group && a.MatchNumber == 289).Target);
             CreateDkoSeparator(DKOCanvas, Session.GetString("ST0000006"), 1800, Tournament.Matches.Single(a => a.Group == Group && a.MatchNumber == 337).Target); //Top32
             CreateDkoSeparator(DKOCanvas, Session.GetString("ST0000005"), 2000, Tournament.Matches.Single(a => a.Group == Group && a.MatchNumber == 353).Target); //Top16
-            CreateDkoSeparator(DKOCanvas, Session.GetString("ST0000004"), 2200, Tournament.Matches.Single(a => a.Group == Group && a.MatchNumber == 361).Target); //Top8
+            CreateDkoSeparator(DKOCanvas, Session.GetString("ST0000003"), 2200, Tournament.Matches.Single(a => a.Group == Group && a.MatchNumber == 361).Target); //Top8
             CreateDkoSeparator(DKOCanvas, Session.GetString("ST0000002"), 2400, Tournament.Matches.Single(a => a.Group == Group && a.MatchNumber == 365).Target); //Top4
             CreateDkoSeparator(DKOCanvas, Session.GetString("ST0000001"), 2600, Tournament.Matches.Single(a => a.Group == Group && a.MatchNumber == 367).Target); //Top2
             

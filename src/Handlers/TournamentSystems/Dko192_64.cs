@@ -475,7 +475,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
             // 8: A 4
             CreateDkoSeparator(Canvas, Session.GetString("ST0000005"), 8 * 200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == (32 * 10) + 17).Single().Target);
             // 9: A 5
-            CreateDkoSeparator(Canvas, Session.GetString("ST0000004"), 9 * 200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == (32 * 10) + 25).Single().Target);
+            CreateDkoSeparator(Canvas, Session.GetString("ST0000003"), 9 * 200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == (32 * 10) + 25).Single().Target);
             // 10: A 6
             CreateDkoSeparator(Canvas, Session.GetString("ST0000002"), 10 * 200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == (32 * 10) + 29).Single().Target);
             // 11: A 7

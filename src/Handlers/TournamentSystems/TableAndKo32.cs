@@ -487,7 +487,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
 
             // Each round's column is 200 px wide. The Target shown comes from that round's first
             // match, so all matches in a round are expected to share it.
-            CreateDkoSeparator(DkoPanel, Session.GetString("ST0000005"), 0, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 1).Single().Target);
+            CreateDkoSeparator(DkoPanel, Session.GetString("ST0000006"), 0, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 1).Single().Target);
             CreateDkoSeparator(DkoPanel, Session.GetString("ST0000004"), 200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 17).Single().Target);
             CreateDkoSeparator(DkoPanel, Session.GetString("ST0000003"), 400, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 25).Single().Target);
             CreateDkoSeparator(DkoPanel, Session.GetString("ST0000002"), 600, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 29).Single().Target);
