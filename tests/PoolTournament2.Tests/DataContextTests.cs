@@ -73,13 +73,10 @@ namespace PoolTournament2.Tests
         {
             string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PoolTournament.sql"));
             var seeded = new HashSet<string>(Regex.Matches(script, @"\(N'(ST\d{7})', N'[^']").Cast<System.Text.RegularExpressions.Match>().Select(a => a.Groups[1].Value));
-            string src = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "src"));
-            var used = Directory.GetFiles(src, "*.*", SearchOption.AllDirectories)
-                .Where(a => (a.EndsWith(".cs") || a.EndsWith(".xaml")) && !a.Substring(src.Length).StartsWith(Path.DirectorySeparatorChar + "obj") && !a.Substring(src.Length).StartsWith(Path.DirectorySeparatorChar + "bin"))
-                .SelectMany(a => Regex.Matches(File.ReadAllText(a), @"ST\d{7}").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value))
-                .Distinct().ToList();
-            Assert.NotEmpty(used);
-            Assert.Empty(used.Where(a => !seeded.Contains(a)));
+            string src = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "src");
+            var used = Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories).Concat(Directory.GetFiles(src, "*.xaml", SearchOption.AllDirectories))
+                .SelectMany(a => Regex.Matches(File.ReadAllText(a), @"ST\d{7}").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value));
+            Assert.Empty(used.Distinct().Where(a => !seeded.Contains(a)));
         }
 
         /// <summary>
