@@ -26,6 +26,11 @@ namespace PoolTournament2.Controls
         /// </summary>
         private bool _calctime = false;
 
+        /// <summary>
+        /// Set when unloading stops a running timer, so that loading again can restart it.
+        /// </summary>
+        private bool _resumeTimer = false;
+
         public MatchDisplayList()
         {
             InitializeComponent();
@@ -42,6 +47,25 @@ namespace PoolTournament2.Controls
 
             lblMatchNumber.Content = "";
             lblTable.Content = "";
+
+            Unloaded += (s, e) =>
+            {
+                if (_timer != null && _timer.Enabled)
+                {
+                    _timer.Stop();
+                    _resumeTimer = true;
+                }
+            };
+
+            Loaded += (s, e) =>
+            {
+                if (_resumeTimer)
+                {
+                    _resumeTimer = false;
+                    if (!_enddate.HasValue)
+                        StartDate = _startdate;
+                }
+            };
         }
 
         public string PlayerOne
