@@ -117,7 +117,7 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        this.TournamentPaymentID = 0;
+                        this.TournamentPaymentID = null;
                     }
                 }
             }
