@@ -173,7 +173,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.TournamentGroupID = new Nullable<long>(0);
+						this.TournamentGroupID = null;
 					}
 				}
 			}
@@ -207,7 +207,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.PlayerOne1ID = new Nullable<long>(0);
+						this.PlayerOne1ID = null;
 					}
 				}
 			}
@@ -237,7 +237,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.PlayerOne2ID = new Nullable<long>(0);
+						this.PlayerOne2ID = null;
 					}
 				}
 			}
@@ -267,7 +267,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.PlayerTwo1ID = new Nullable<long>(0);
+						this.PlayerTwo1ID = null;
 					}
 				}
 			}
@@ -297,7 +297,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.PlayerTwo2ID = new Nullable<long>(0);
+						this.PlayerTwo2ID = null;
 					}
 				}
 			}
@@ -327,7 +327,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.TeamMatchID = new Nullable<long>(0);
+						this.TeamMatchID = null;
 					}
 				}
 			}
@@ -357,7 +357,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.DisciplineID = new Nullable<long>(0);
+						this.DisciplineID = null;
 					}
 				}
 			}
@@ -419,7 +419,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.TableID = new Nullable<long>(0);
+						this.TableID = null;
 					}
 				}
 			}
@@ -449,7 +449,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.PlayerOneFromMatchID = new Nullable<long>(0);
+						this.PlayerOneFromMatchID = null;
 					}
 				}
 			}
@@ -479,7 +479,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.PlayerTwoFromMatchID = new Nullable<long>(0);
+						this.PlayerTwoFromMatchID = null;
 					}
 				}
 			}
