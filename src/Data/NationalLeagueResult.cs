@@ -94,9 +94,9 @@ namespace PoolTournament2.Data
 					this._player.Entity = value;
 					if ((value != null))
 					{
-						// Player.ID is nullable, so .Value throws InvalidOperationException when
-						// the player has not been inserted yet.
-						this.PlayerID = value.ID.Value;
+						// Player.ID is nullable and stays null until the player has been inserted,
+						// so the key holds 0 until then.
+						this.PlayerID = value.ID.GetValueOrDefault();
 					}
 					else
 					{
