@@ -39,9 +39,9 @@ namespace PoolTournament2.Data
 
 		public Player()
 		{
-			// Results is created without attach or detach callbacks, so adding a Result here does
-			// not set its player. The other two sets do set it.
-			this._results = new EntitySet<Result>();
+			// Each set is created with attach and detach callbacks, so adding an entity here sets
+			// its player.
+			this._results = new EntitySet<Result>(this.AttachResult, this.DetachResult);
 			this._attendances = new EntitySet<Attendance>(this.AttachAttendance, this.DetachAttendance);
 			this._nationalLeagueResults = new EntitySet<NationalLeagueResult>(this.AttachNationalLeagueResults, this.DetachNationalLeagueResults);
 		}
@@ -140,6 +140,16 @@ namespace PoolTournament2.Data
 				// when Club is not loaded or assigned.
 				return Surname + " " + Name + " (" + this.Club.Name + ")"; 
 			}
+		}
+		
+		private void AttachResult(Result entity)
+		{
+			entity.Player = this;
+		}
+		
+		private void DetachResult(Result entity)
+		{
+			entity.Player = null;
 		}
 		
 		private void AttachAttendance(Attendance entity)
