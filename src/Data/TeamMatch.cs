@@ -122,9 +122,9 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						// Clearing the group writes 0 rather than null into the nullable key. A
-						// later submit then stores 0, not NULL, in tournamentgroupid.
-						this.TournamentGroupID = 0;
+						// Clearing the group writes null into the nullable key. A
+						// later submit then stores NULL in tournamentgroupid.
+						this.TournamentGroupID = null;
 					}
 				}
 			}
