@@ -225,8 +225,8 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        // Clearing the discipline assigns default(long), which is 0, not null.
-                        this.DisciplineID = default(long);
+                        // Clearing the discipline assigns null, so the tournament has no discipline.
+                        this.DisciplineID = null;
                     }
                 }
             }
