@@ -117,9 +117,9 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        // Clearing the part writes 0 rather than null into the nullable
+                        // Clearing the part writes null into the nullable
                         // TournamentPartID.
-                        this.TournamentPartID = default(long);
+                        this.TournamentPartID = null;
                     }
                 }
             }
