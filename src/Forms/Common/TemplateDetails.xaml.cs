@@ -230,7 +230,10 @@ namespace PoolTournament2.Forms.Common
             if (form.OKPressed == true)
             {
                 (sender as ListViewItem).Content = form.txtName.Text;
-                (sender as ListViewItem).Tag = form.GenerateTagString();
+                if (!PrizeMoneyID.HasValue)
+                {
+                    (sender as ListViewItem).Tag = form.GenerateTagString();
+                }
             }
 
             form = null;
