@@ -431,7 +431,10 @@ namespace PoolTournament2.Forms.Common
             if (tournamentPrizeMoneyDetailsWindow.OKPressed)
             {
                 (sender as ListViewItem).Content = tournamentPrizeMoneyDetailsWindow.txtName.Text;
-                (sender as ListViewItem).Tag = tournamentPrizeMoneyDetailsWindow.GenerateTagString();
+                if (prizeMoneyID == null)
+                {
+                    (sender as ListViewItem).Tag = tournamentPrizeMoneyDetailsWindow.GenerateTagString();
+                }
             }
 
             tournamentPrizeMoneyDetailsWindow = null;
