@@ -96,6 +96,7 @@ namespace PoolTournament2
             set
             {
                 _matches = value;
+                Children.Clear();
                 if (value == null || value.Count == 0)
                 {
                     Width = 0;
@@ -279,6 +280,7 @@ namespace PoolTournament2
             set
             {
                 _teammatches = value;
+                Children.Clear();
                 if (value == null || value.Count == 0)
                 {
                     Width = 0;
