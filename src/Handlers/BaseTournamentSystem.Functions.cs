@@ -151,13 +151,13 @@ namespace PoolTournament2.Handlers
             {
                 Context.Results.DeleteOnSubmit(Result);
             }
-            // Places are numbered from 1 in the order of this sort, which is ascending on every
+            // Places are numbered from 1 in the order of this sort, which is descending on every
             // key.
             int i = 1;
-            foreach (var item in TeamResults.OrderBy(a => a.WinMatches - a.LooseMatches).
-                                                ThenBy(a => a.WinMatches * 3d / a.Matches).
-                                                ThenBy(a => (a.WinMatches - a.LooseMatches) * 3d / a.Matches).
-                                                ThenBy(a => a.WinFrames - a.LooseFrames).ToList())
+            foreach (var item in TeamResults.OrderByDescending(a => a.WinMatches - a.LooseMatches).
+                                                ThenByDescending(a => a.WinMatches * 3d / a.Matches).
+                                                ThenByDescending(a => (a.WinMatches - a.LooseMatches) * 3d / a.Matches).
+                                                ThenByDescending(a => a.WinFrames - a.LooseFrames).ToList())
             {
                 item.Place = i++;
             }
