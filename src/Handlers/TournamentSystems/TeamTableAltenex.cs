@@ -174,8 +174,9 @@ namespace PoolTournament2.Handlers.TournamentSystems
             Canvas ExtArea = new Canvas();
             ListCanvas = ExtArea;
             List<TeamMatchInfo> TeamMatches = GetTeamMatchInfos(Context, Tournament, 0);
-            // The cast throws if no team match has a group number, or if there are none at all.
-            int LastGroup = (int)TeamMatches.Max(a => a.GroupNumber);
+            // GetValueOrDefault turns a missing maximum into 0, so no round separator is drawn in
+            // that case.
+            int LastGroup = TeamMatches.Max(a => a.GroupNumber).GetValueOrDefault();
             // Round count per group is the team count rounded up to even, minus one: 6 teams give
             // 5 rounds, 7 teams give 7 rounds (one team sits out each round). The total is that
             // count times the number of groups, e.g. 5 rounds × 2 groups = 10 separators.
