@@ -157,10 +157,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						// Clearing the group stores 0, not null, in TournamentGroupID. The same
-						// holds for every nullable key in this class, so after a null assignment
-						// the row refers to id 0.
-						this.TournamentGroupID = Convert.ToInt64(0);
+						this.TournamentGroupID = null;
 					}
 				}
 			}
@@ -193,7 +190,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						PlayerOneID = Convert.ToInt64(0);;
+						PlayerOneID = null;
 					}
 				}
 			}
@@ -223,7 +220,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						TeamMatchID = Convert.ToInt64(0); 
+						TeamMatchID = null; 
 					}
 				}
 			}
@@ -253,7 +250,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.DisciplineID = Convert.ToInt64(0);
+						this.DisciplineID = null;
 					}
 				}
 			}
@@ -283,7 +280,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						PlayerTwoID = Convert.ToInt64(0);
+						PlayerTwoID = null;
 					}
 				}
 			}
@@ -346,7 +343,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						this.TableID = Convert.ToInt64(0);
+						this.TableID = null;
 					}
 				}
 			}
@@ -380,7 +377,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						PlayerOneFromMatchID = Convert.ToInt64(0);
+						PlayerOneFromMatchID = null;
 					}
 				}
 			}
@@ -413,7 +410,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						PlayerTwoFromMatchID = Convert.ToInt64(0);
+						PlayerTwoFromMatchID = null;
 					}
 				}
 			}

@@ -78,7 +78,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						ClubID = Convert.ToInt64(0);
+						ClubID = null;
 					}
 				}
 			}

@@ -79,7 +79,7 @@ namespace PoolTournament2.Data
 
         private EntityRef<Tournament> _tournament;
         /// <summary>
-        /// TournamentID is nullable, but a null tournament still writes 0 rather than null.
+        /// TournamentID is nullable, and a null tournament writes null.
         /// </summary>
         [Association(Name = "Tournament_Result", Storage = "_tournament", ThisKey = "TournamentID", OtherKey = "ID", IsForeignKey = true)]
         public Tournament Tournament
@@ -107,7 +107,7 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        this.TournamentID = 0;
+                        this.TournamentID = null;
                     }
                 }
             }

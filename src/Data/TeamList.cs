@@ -46,7 +46,7 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        this.TeamID = 0;
+                        this.TeamID = null;
                     }
                 }
             }

@@ -54,9 +54,7 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        // Writes 0, not null, when the list is cleared, so the member keeps a key
-                        // that matches no list.
-                        this.TeamListID = 0;
+                        this.TeamListID = null;
                     }
                 }
             }
@@ -91,7 +89,7 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        this.PlayerID = 0;
+                        this.PlayerID = null;
                     }
                 }
             }

@@ -66,7 +66,7 @@ namespace PoolTournament2.Data
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="enddate", CanBeNull=true, UpdateCheck=UpdateCheck.Never)]
 		public System.Nullable<DateTime> EndDate;
 		/// <summary>
-		/// Null until the match is started. The Hall setter writes 0, not null, when cleared.
+		/// Null until the match is started, and again once the Hall is cleared.
 		/// </summary>
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="hallid", CanBeNull=true, UpdateCheck=UpdateCheck.Never)]
 		public long? HallID;
@@ -153,10 +153,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						// Removing team one stores 0, not null. Code that tests
-						// TeamListOneID.HasValue to find an unfilled slot will see a value after
-						// this.
-						this.TeamListOneID = 0;
+						this.TeamListOneID = null;
 					}
 				}
 			}
@@ -185,9 +182,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						// Like team one, a cleared second team leaves 0 in TeamListTwoID, not
-						// null.
-						this.TeamListTwoID = 0;
+						this.TeamListTwoID = null;
 					}
 				}
 			}
@@ -249,9 +244,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						// A hall set to null leaves HallID at 0, which the non-nullable hallid
-						// column will accept as a value.
-						this.HallID = 0;
+						this.HallID = null;
 					}
 				}
 			}
@@ -280,8 +273,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						// Clearing the table stores 0, not null, in TableID.
-						this.TableID = 0;
+						this.TableID = null;
 					}
 				}
 			}
@@ -314,8 +306,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						// Clearing the source match stores 0 in TeamListOneFromMatchID, not null.
-						this.TeamListOneFromMatchID = 0;
+						this.TeamListOneFromMatchID = null;
 					}
 				}
 			}
@@ -347,9 +338,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						// Clearing the second source match stores 0 in TeamListTwoFromMatchID, not
-						// null.
-						this.TeamListTwoFromMatchID = 0;
+						this.TeamListTwoFromMatchID = null;
 					}
 				}
 			}

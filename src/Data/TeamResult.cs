@@ -99,13 +99,11 @@ namespace PoolTournament2.Data
 					if ((value != null))
 					{
 						value.TeamResults.Add(this);
-						// Removing the tournament writes 0 into the nullable TournamentID, not
-						// null.
 						this.TournamentID = value.ID;
 					}
 					else
 					{
-						this.TournamentID = 0;
+						this.TournamentID = null;
 					}
 				}
 			}

@@ -94,7 +94,7 @@ namespace PoolTournament2.Data
         }
 
         /// <summary>
-        /// Detaching a group clears its TournamentPart. This stores 0 in TournamentPartID.
+        /// Detaching a group clears its TournamentPart. This stores null in TournamentPartID.
         /// </summary>
         private void DetachTournamentGroup(TournamentGroup entity)
         {
