@@ -55,7 +55,7 @@ namespace PoolTournament2.Data
                     if ((value != null))
                     {
                         value.Attendances.Add(this);
-                        this.PlayerID = value.ID.Value;
+                        this.PlayerID = value.ID.GetValueOrDefault();
                     }
                     else
                     {
@@ -102,7 +102,7 @@ namespace PoolTournament2.Data
             {
                 TournamentPayment previousValue = this._tournamentpayment.Entity;
                 if (((previousValue != value) || 
-                            (this._tournament.HasLoadedOrAssignedValue == false)))
+                            (this._tournamentpayment.HasLoadedOrAssignedValue == false)))
                 {
                     if ((previousValue != null))
                     {

@@ -20,8 +20,7 @@ namespace PoolTournament2.Data
         public long TournamentID;
 
         /// <summary>
-        /// The type is nullable but the column is not, so a null value fails on save; clearing the
-        /// payment writes 0 instead.
+        /// Null or 0 means no payment; clearing the payment writes null.
         /// </summary>
         [Column(CanBeNull = false, UpdateCheck = UpdateCheck.Never, Name = "tournamentpaymentid")]
         public long? TournamentPaymentID;
@@ -122,11 +121,8 @@ namespace PoolTournament2.Data
             set
             {
                 TournamentPayment previousValue = _tournamentpayment.Entity;
-                // The not-yet-loaded test reads the tournament reference, not the payment, so a
-                // first null assignment is skipped only when the tournament reference was also
-                // never set.
                 if (((previousValue != value)
-                            || (_tournament.HasLoadedOrAssignedValue == false)))
+                            || (_tournamentpayment.HasLoadedOrAssignedValue == false)))
                 {
                     if ((previousValue != null))
                     {
@@ -143,7 +139,7 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        this.TournamentPaymentID = 0;
+                        this.TournamentPaymentID = null;
                     }
                 }
             }

@@ -83,6 +83,7 @@ namespace PoolTournament2.Tests
         /// Every Table property of the context maps to a table with a key, and LINQ to SQL pairs
         /// each association with the member on the other side whose keys mirror its own
         /// (ThisKey and OtherKey swapped) and whose element type is this type, and with no other.
+        /// Setting a reference to null empties its key wherever the key can hold null.
         /// </summary>
         [Fact]
         public void AssociationsPairWithTheirDeclaredReverseMember()
@@ -115,6 +116,18 @@ namespace PoolTournament2.Tests
                         string expected = mirrored.SingleOrDefault();
                         string paired = association.OtherMember == null ? null : association.OtherMember.Name;
                         Assert.True(expected == paired, where + " is paired with " + (paired ?? "nothing") + ", its mirrored keys are on " + (expected ?? "nothing"));
+
+                        var key = association.ThisKey.Single();
+                        if (!association.IsMany && Nullable.GetUnderlyingType(key.Type) != null)
+                        {
+                            object entity = Activator.CreateInstance(metaType.Type), other = Activator.CreateInstance(association.OtherType.Type);
+                            var otherKey = association.OtherKey.Single().Member;
+                            if (otherKey is FieldInfo field) field.SetValue(other, 5L); else ((PropertyInfo)otherKey).SetValue(other, 5L);
+                            var reference = (PropertyInfo)association.ThisMember.Member;
+                            reference.SetValue(entity, other);
+                            reference.SetValue(entity, null);
+                            Assert.True(key.MemberAccessor.GetBoxedValue(entity) == null, where + " = null leaves " + key.Name + " set");
+                        }
                     }
                 }
             }
