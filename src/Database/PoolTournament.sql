@@ -759,7 +759,7 @@ GO
 -- its hall needs nationalleagueallowed = 1 for the export box to appear, e.g.
 --   INSERT INTO [NationalLeague] ([bestTournaments], [method], [countryId], [name], [maxTournamentPoints])
 --   SELECT 8, N'NationalLeagueExport', [id], N'National league', 100 FROM [Country] WHERE [code] = N'CZ';
--- BaseTournamentSystem.3.cs calls it through CallProcedure, every value as a string:
+-- BaseTournamentSystem.Events.cs calls it through CallProcedure, every value as a string:
 --   @type = 'WriteResult', @tournamentId, @nationalLeagueId: the tournament must be closed; its
 --     Result rows become NationalLeagueResult rows of the league, replacing the ones it had:
 --       value  = points * maxTournamentPoints / the best points of the tournament, so the
