@@ -30,21 +30,21 @@ namespace PoolTournament2.Classes.FormsRepository
         }
 
         /// <summary>
-        /// Saves name, serie and season (db_Click).
+        /// Saves name, serie and season (SaveNameSerieSeason_Click).
         /// </summary>
         public static Task<string> SaveTournament(object sender, RoutedEventArgs e, PoolTournamentDataContext Context, MetroWindow Window)
         {
-            GetSystem(Window).db_Click(sender, e);
+            GetSystem(Window).SaveNameSerieSeason_Click(sender, e);
             return Task.FromResult(string.Empty);
         }
 
         /// <summary>
-        /// Draws the part chosen in the Info tab (pr_Click); the part is the one selected there,
+        /// Draws the part chosen in the Info tab (StartPart_Click); the part is the one selected there,
         /// so Name is not used.
         /// </summary>
         public static Task<string> AddPart(object sender, RoutedEventArgs e, PoolTournamentDataContext Context, string Name, long TournamentID, MetroWindow Window)
         {
-            GetSystem(Window).pr_Click(sender, e);
+            GetSystem(Window).StartPart_Click(sender, e);
             return Task.FromResult(string.Empty);
         }
 

@@ -375,7 +375,7 @@ namespace PoolTournament2.Handlers
 
                     Button savebutton = new Button();
                     savebutton.Content = Session.GetString("ST0000250");
-                    savebutton.Click += db_Click;
+                    savebutton.Click += SaveNameSerieSeason_Click;
                     savebutton.Margin = new Thickness(2);
                     configGrid.Children.Add(savebutton);
                     Grid.SetColumn(savebutton, 2);
@@ -671,7 +671,7 @@ namespace PoolTournament2.Handlers
                         Button addpartbutton = new Button();
                         addpartbutton.Content = Session.GetString("ST0000259");
                         addpartbutton.HorizontalAlignment = HorizontalAlignment.Stretch;
-                        addpartbutton.Click += pr_Click;
+                        addpartbutton.Click += StartPart_Click;
                         configGrid.Children.Add(addpartbutton);
                         Grid.SetColumn(addpartbutton, 1);
                         Grid.SetRow(addpartbutton, 1);

@@ -21,7 +21,7 @@ namespace PoolTournament2.Handlers
         /// async void because it is an event handler; exceptions must be caught inside, as nothing
         /// awaits it.
         /// </summary>
-        public async void db_Click(object sender, RoutedEventArgs e)//Save sezona/serija
+        public async void SaveNameSerieSeason_Click(object sender, RoutedEventArgs e)//Save sezona/serija
         {
             try
             {
@@ -92,7 +92,7 @@ namespace PoolTournament2.Handlers
         #endregion IKNG form events
 
         #region Custom form events
-        public async void pr_Click(object sender, RoutedEventArgs e)//NAČÍST PARTII
+        public async void StartPart_Click(object sender, RoutedEventArgs e)//NAČÍST PARTII
         {
             if (this is IBigTournament)
             {
