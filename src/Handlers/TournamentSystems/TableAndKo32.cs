@@ -141,8 +141,9 @@ namespace PoolTournament2.Handlers.TournamentSystems
             // sorted qualifier list for match k+1. Seeds 1 and 2 land in matches 1 and 16, so they
             // can only meet in the final (match 31).
             var StarProgress = new int[] { 1, 16, 3, 14, 5, 12, 7, 10, 9, 8, 11, 6, 13, 4, 15, 2 };
-            // Away slots take seeds 17 to 32, paired so every match adds up to 33. For example,
-            // match 1 is seed 1 against seed 32, and match 16 is seed 2 against seed 17.
+            // Away slots take seeds 17 to 32: an odd seed k meets seed k + 17 and an even seed k
+            // meets seed k + 15. Match 1 is seed 1 against seed 18, and match 16 is seed 2 against
+            // 17, so with 16 groups of two a group winner meets the runner-up of a neighbour group.
             var StarProgress2 = new int[] { 18, 31, 20, 29, 22, 27, 24, 25, 26, 23, 28, 21, 30, 19, 32, 17 };
             // The results are cut to AdvancePlayers first and only then sorted by place, then
             // group. So every group winner takes a lower seed number than any runner-up, and equal
