@@ -169,7 +169,7 @@ namespace PoolTournament2.Data
 					this._tournamentgroup.Entity = value;
 					if ((value != null))
 					{
-						this.TournamentGroupID = new Nullable<long>(value.ID);
+						this.TournamentGroupID = value.ID;
 					}
 					else
 					{
@@ -353,7 +353,7 @@ namespace PoolTournament2.Data
 					this._discipline.Entity = value;
 					if ((value != null))
 					{
-						this.DisciplineID = new Nullable<long>(value.ID);
+						this.DisciplineID = value.ID;
 					}
 					else
 					{

@@ -153,7 +153,7 @@ namespace PoolTournament2.Data
 					this._tournamentgroup.Entity = value;
 					if ((value != null))
 					{
-						this.TournamentGroupID = System.Convert.ToInt64( value.ID );
+						this.TournamentGroupID = value.ID;
 					}
 					else
 					{
@@ -313,7 +313,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						StatusID = Convert.ToInt64(0);
+						StatusID = 0;
 					}
 				}
 			}
@@ -452,7 +452,7 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						TournamentID = Convert.ToInt64(0);
+						TournamentID = 0;
 					}
 				}
 			}
