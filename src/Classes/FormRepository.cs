@@ -39,8 +39,8 @@ namespace PoolTournament2.Classes.FormsRepository
         }
 
         /// <summary>
-        /// Draws the part chosen in the Info tab (StartPart_Click); the part is the one selected there,
-        /// so Name is not used.
+        /// Draws the part chosen in the Info tab (StartPart_Click); the part is the one selected
+        /// there, so Name is not used.
         /// </summary>
         public static Task<string> AddPart(object sender, RoutedEventArgs e, PoolTournamentDataContext Context, string Name, long TournamentID, MetroWindow Window)
         {

@@ -122,8 +122,6 @@ namespace PoolTournament2.Data
 					}
 					else
 					{
-						// Clearing the group writes null into the nullable key. A
-						// later submit then stores NULL in tournamentgroupid.
 						this.TournamentGroupID = null;
 					}
 				}

@@ -225,7 +225,6 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        // Clearing the discipline assigns null, so the tournament has no discipline.
                         this.DisciplineID = null;
                     }
                 }

@@ -117,8 +117,6 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        // Clearing the part writes null into the nullable
-                        // TournamentPartID.
                         this.TournamentPartID = null;
                     }
                 }

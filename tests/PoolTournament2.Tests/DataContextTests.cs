@@ -121,8 +121,7 @@ namespace PoolTournament2.Tests
                         if (!association.IsMany && Nullable.GetUnderlyingType(key.Type) != null)
                         {
                             object entity = Activator.CreateInstance(metaType.Type), other = Activator.CreateInstance(association.OtherType.Type);
-                            var otherKey = association.OtherKey.Single().Member;
-                            if (otherKey is FieldInfo field) field.SetValue(other, 5L); else ((PropertyInfo)otherKey).SetValue(other, 5L);
+                            association.OtherKey.Single().MemberAccessor.SetBoxedValue(ref other, 5L);
                             var reference = (PropertyInfo)association.ThisMember.Member;
                             reference.SetValue(entity, other);
                             reference.SetValue(entity, null);
