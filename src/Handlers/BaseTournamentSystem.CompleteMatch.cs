@@ -84,9 +84,10 @@ namespace PoolTournament2.Handlers
                     }
                     else
                     {
-                        // A later-group match that already holds a player means the next round
-                        // has been filled. Reopening is refused in that case.
-                        var groupMatches = Matches.Where(a => a.Group > Match.Group && (a.PlayerOneID != null || a.PlayerTwoID != null)).ToList();
+                        // Table groups hold their players from the start; a knockout match that
+                        // already holds a player means the knockout has been filled. Reopening is
+                        // refused in that case.
+                        var groupMatches = Matches.Where(a => a.Group == lastGroup && (a.PlayerOneID != null || a.PlayerTwoID != null)).ToList();
 
                         if (groupMatches.Count > 0)
                         {
@@ -110,8 +111,10 @@ namespace PoolTournament2.Handlers
                     Match.PlayerTwoResult = 0;
                     Tournament.Closed = false;
 
-                    // In this branch only the match itself is reset. No results or later pairings
-                    // are touched.
+                    // In this branch only the match itself is reset, and its group is evaluated
+                    // again without it. No later pairings are touched.
+                    dc.SubmitChanges();
+                    FinishMatches(dc, Tournament, Match.Group);
                     dc.SubmitChanges();
                 }
                 else

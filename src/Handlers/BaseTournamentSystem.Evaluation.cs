@@ -403,6 +403,7 @@ namespace PoolTournament2.Handlers
             Control.Tag = Match.MatchID;
             Control.MatchNumber = Match.MatchNumber;
             Control.MouseDoubleClick += new MouseButtonEventHandler(ListControl_MouseDoubleClick);
+            Control.MouseRightButtonUp += new MouseButtonEventHandler(RevertMatchEvent);
             Control.ToolTip = Session.GetString("ST0000125") + ": " + Match.MatchID.ToString();
             if (Match.StatusCode == "P")
             {

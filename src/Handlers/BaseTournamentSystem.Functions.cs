@@ -55,6 +55,7 @@ namespace PoolTournament2.Handlers
                 // cleared match would still be counted.
                 RecalculateTeamTable(Context, TeamMatches, AllMatches, TeamResults, Results, WaitingStatus);
                 EvaluateTeamTable(Context, Tournament);
+                Tournament.Closed = false;
                 Context.SubmitChanges();
             }
         }

@@ -503,9 +503,7 @@ namespace PoolTournament2.Handlers
                                 {
                                     ComboBoxItem item = new ComboBoxItem { Content = league.Name, Tag = league.ID };
                                     nationalLeaguesBox.Items.Add(item);
-                                    // Every item becomes the selection in turn, so after the loop
-                                    // the last league by name is the one selected.
-                                    nationalLeaguesBox.SelectedItem = item;
+                                    if (nationalLeaguesBox.SelectedItem == null) nationalLeaguesBox.SelectedItem = item;
                                 }
                             }
                         }

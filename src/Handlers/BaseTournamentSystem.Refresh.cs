@@ -168,6 +168,11 @@ namespace PoolTournament2.Handlers
             {
                 Control.PlayerOne = Session.GetString("ST0000274");
             }
+            else
+            {
+                Control.PlayerOne = string.Empty;
+                Control.PlayerOneClub = string.Empty;
+            }
             if (Match.PlayerTwoID.HasValue)
             {
                 Control.PlayerTwo = Match.PlayerTwoName;
@@ -176,6 +181,11 @@ namespace PoolTournament2.Handlers
             else if (Match.PlayerTwoMissing)
             {
                 Control.PlayerTwo = Session.GetString("ST0000274");
+            }
+            else
+            {
+                Control.PlayerTwo = string.Empty;
+                Control.PlayerTwoClub = string.Empty;
             }
             switch (Match.StatusCode)
             {

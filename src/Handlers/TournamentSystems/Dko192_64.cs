@@ -747,7 +747,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
             CreateListSeparator(Canvas, "A\n2", 6378, 16 * 2); // A2
             CreateListSeparator(Canvas, "B\n2\na", 7448, 16 * 2); // B2
             CreateListSeparator(Canvas, "B\n2\nb", 8518, 16 * 2); // B2
-            CreateListSeparator(Canvas, Translate2Vertical(Session.GetString("ST0000233")), 9588, 16 * 2);
+            CreateListSeparator(Canvas, Translate2Vertical(Session.GetString("ST0000234")), 9588, 16 * 2);
             CreateListSeparator(Canvas, Translate2Vertical(Session.GetString("ST0000233")), 10658, 8 * 2);
             CreateListSeparator(Canvas, Translate2Vertical(Session.GetString("ST0000232")), 11200, 4 * 2);
             CreateListSeparator(Canvas, Translate2Vertical(Session.GetString("ST0000231")), 11478, 2 * 2);

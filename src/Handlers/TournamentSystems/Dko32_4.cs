@@ -451,10 +451,8 @@ namespace PoolTournament2.Handlers.TournamentSystems
             // below.
             List<MatchInfo> MatchInfos = GetMatchInfos(Context, Tournament, -1);
 
-            // B3b and B2b both take their target from match 49, and B3a and B2a both from match
-            // 45.
-            CreateDkoSeparator(Grid, "B3b", 0, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 49).Single().Target);
-            CreateDkoSeparator(Grid, "B3a", 200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 45).Single().Target);
+            CreateDkoSeparator(Grid, "B3b", 0, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 57).Single().Target);
+            CreateDkoSeparator(Grid, "B3a", 200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 55).Single().Target);
 
             CreateDkoSeparator(Grid, "B2b", 400, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 49).Single().Target);
             CreateDkoSeparator(Grid, "B2a", 600, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 45).Single().Target);
@@ -468,8 +466,8 @@ namespace PoolTournament2.Handlers.TournamentSystems
             CreateDkoSeparator(Grid, "A2", 1600, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 41).Single().Target);
             CreateDkoSeparator(Grid, "A3", 1800, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 53).Single().Target);
 
-            CreateDkoSeparator(Grid, Classes.Session.GetString("ST0000002"), 2000, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 57).Single().Target);
-            CreateDkoSeparator(Grid, Classes.Session.GetString("ST0000001"), 2200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 59).Single().Target);
+            CreateDkoSeparator(Grid, Classes.Session.GetString("ST0000002"), 2000, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 59).Single().Target);
+            CreateDkoSeparator(Grid, Classes.Session.GetString("ST0000001"), 2200, Tournament.Matches.Where(a => a.Group == Group && a.MatchNumber == 61).Single().Target);
 
             long Top = 1211;
             long Left = 30;

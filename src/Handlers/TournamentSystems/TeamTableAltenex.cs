@@ -153,9 +153,8 @@ namespace PoolTournament2.Handlers.TournamentSystems
                 TeamContent.MatchDoubleClicked += AltenexOverview_MouseDoubleClick;
                 TeamContent.MatchRightClicked += RevertTeamMatchTable;
                 TeamBoxCanvas.Children.Add(TeamContent);
-                // Groups are stacked vertically, one table height apart, starting 30 units from
-                // the top.
-                Canvas.SetTop(TeamContent, 10 + (TeamContent.Height * (i - 1) + 20));
+                // Groups are stacked vertically with a gap of 20, starting 10 units from the top.
+                Canvas.SetTop(TeamContent, 10 + (i - 1) * (TeamContent.Height + 20));
                 Canvas.SetLeft(TeamContent, 10);
                 TeamBoxCanvas.Width = TeamContent.Width + 20;
                 // The canvas grows with every group so the scroll viewer covers every stacked

@@ -786,7 +786,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
             mainCanvas.Width = 620;
             mainCanvas.Height = 8345;
 
-            CreateListSeparator(mainCanvas, Translate2Vertical(Session.GetString("ST0000238")), 0, 64);
+            CreateListSeparator(mainCanvas, Translate2Vertical(Session.GetString("ST0000237")), 0, 64);
             CreateListSeparator(mainCanvas, "A\n1", 2126, 32);
             CreateListSeparator(mainCanvas, "B\n1\na", 3196, 32);
             CreateListSeparator(mainCanvas, "B\n1\nb", 4266, 32);
