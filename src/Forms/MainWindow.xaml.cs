@@ -1393,9 +1393,7 @@ namespace PoolTournament2.Forms
         {
             // Send message
             MessageDetails form = new MessageDetails();
-            // The message form is modeless, so this FillItems runs right away and does not show a
-            // message created in that form.
-            form.Show();
+            form.ShowDialog();
 
             // Refresh
             FillItems();

@@ -108,8 +108,9 @@ namespace PoolTournament2.Forms.Common
                 this.ClubID = Convert.ToInt64((this.lstSelection.SelectedItem as ListViewItem).Tag);
                 this.ClubName = (this.lstSelection.SelectedItem as ListViewItem).Content.ToString();
                 // Removes the " (code)" suffix added in LoadData. For "Cue Club (NL)" this gives
-                // "Cue Club". A name that itself contains " (" is cut at its first occurrence.
-                this.ClubName = this.ClubName.Substring(0, ClubName.IndexOf(" ("));
+                // "Cue Club". A name that itself contains " (" keeps it, since the cut is at the
+                // last occurrence.
+                this.ClubName = this.ClubName.Substring(0, ClubName.LastIndexOf(" ("));
 
                 this.Close();
             }

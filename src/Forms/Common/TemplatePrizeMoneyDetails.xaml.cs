@@ -34,6 +34,8 @@ namespace PoolTournament2.Forms.Common
         public TemplatePrizeMoneyDetails()
         {
             InitializeComponent();
+            // Checked in code: from the XAML it fires before txtPlace exists.
+            rbtWin.IsChecked = true;
             List<Visual> Visuals = new List<Visual>();
             Visuals.Add(button1);
             Visuals.Add(button2);

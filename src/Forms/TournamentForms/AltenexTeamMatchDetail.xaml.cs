@@ -315,7 +315,7 @@ namespace PoolTournament2.Forms.TournamentForms {
                 Match.PlayerTwoResult = 0;
                 Match.StatusID = statusWaiting.ID.Value;
 
-                TeamMatch.StatusID = statusPaused.ID.Value;
+                TeamMatch.Status = statusPaused;
 
                 dbRev.SubmitChanges();
             }

@@ -113,11 +113,11 @@ namespace PoolTournament2.Forms.TournamentForms {
         private bool Save() {
             int v = 0;
             // Convert.ToInt32 throws on non-numbers, blanks and values outside the int range, and
-            // the box then takes focus. -1 is still accepted; anything lower is refused without
-            // moving focus. The parsed value is discarded: this only validates, and the scores
-            // stay in the text boxes.
-            try { v = Convert.ToInt32(txtResultOne.Text); if (v < -1) { return false; } } catch { txtResultOne.Focus(); return false; }
-            try { v = Convert.ToInt32(txtResultTwo.Text); if (v < -1) { return false; } } catch { txtResultTwo.Focus(); return false; }
+            // the box then takes focus. A negative score is refused without moving focus. The
+            // parsed value is discarded: this only validates, and the scores stay in the text
+            // boxes.
+            try { v = Convert.ToInt32(txtResultOne.Text); if (v < 0) { return false; } } catch { txtResultOne.Focus(); return false; }
+            try { v = Convert.ToInt32(txtResultTwo.Text); if (v < 0) { return false; } } catch { txtResultTwo.Focus(); return false; }
 
             // OKPressed is set only here, so a window closed by any other path leaves it false.
             OKPressed = true;
