@@ -113,7 +113,6 @@ namespace PoolTournament2.Handlers
 
                     // In this branch only the match itself is reset, and its group is evaluated
                     // again without it. No later pairings are touched.
-                    dc.SubmitChanges();
                     FinishMatches(dc, Tournament, Match.Group);
                     dc.SubmitChanges();
                 }
