@@ -26,16 +26,16 @@ namespace PoolTournament2.Data
             public decimal Value;
 
             [Column(Name = "boundaryId", UpdateCheck = UpdateCheck.Never, CanBeNull = true)]
-            public long BoundaryTypeId;
+            public long? BoundaryTypeId;
 
             [Column(Name = "nationalLeagueId", UpdateCheck = UpdateCheck.Never, CanBeNull = true)]
-            public long NationalLeagueId;
+            public long? NationalLeagueId;
 
         #endregion
 
         #region "associations"
 
-        [Association(Name = "BoundaryType_Boundary", Storage = "_boundaryType", OtherKey = "ID", ThisKey = "NationalLeagueID", IsForeignKey = true)]
+        [Association(Name = "BoundaryType_Boundary", Storage = "_boundaryType", OtherKey = "ID", ThisKey = "BoundaryTypeId", IsForeignKey = true)]
         public BoundaryType BoundaryType
         {
             get { return this._boundaryType.Entity; }
@@ -56,13 +56,13 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        this.BoundaryTypeId = default(long);
+                        this.BoundaryTypeId = null;
                     }
                 }
             }
         }
 
-        [Association(Name = "NationalLeague_Boundary", Storage = "_nationalLeague", OtherKey = "ID", ThisKey = "NationalLeagueID", IsForeignKey = true)]
+        [Association(Name = "NationalLeague_Boundary", Storage = "_nationalLeague", OtherKey = "ID", ThisKey = "NationalLeagueId", IsForeignKey = true)]
         public NationalLeague NationalLeague
         {
             get { return this._nationalLeague.Entity; }
@@ -83,7 +83,7 @@ namespace PoolTournament2.Data
                     }
                     else
                     {
-                        this.NationalLeagueId = default(long);
+                        this.NationalLeagueId = null;
                     }
                 }
             }

@@ -26,7 +26,7 @@ namespace PoolTournament2.Data
 
             private EntitySet<Boundary> _boundaries;
 
-            [Association(Name = "BoundaryType_Boundary", Storage = "_boundaries", OtherKey = "BoundaryId", ThisKey = "ID", IsForeignKey = true)]
+            [Association(Name = "BoundaryType_Boundary", Storage = "_boundaries", OtherKey = "BoundaryTypeId", ThisKey = "ID")]
             public EntitySet<Boundary> Boundaries
             {
                 get { return this._boundaries; }

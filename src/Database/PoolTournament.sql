@@ -709,7 +709,8 @@ INSERT INTO [StringCode] ([code], [defaultstring]) VALUES
     (N'ST0000503', N'Draw by standings'),
     (N'ST0000504', N'Edit tournament'),
     (N'ST0000505', N'Choose an entry fee. A tournament without entry fees takes no entrants; add one with Edit tournament.'),
-    (N'ST0000506', N'No system size takes {0} entrants.');
+    (N'ST0000506', N'No system size takes {0} entrants.'),
+    (N'ST0000507', N'Choose the dates.');
 
 -- The team systems look up the disciplines named 8, 9 and 10.
 INSERT INTO [Discipline] ([name], [description], [translationstring]) VALUES

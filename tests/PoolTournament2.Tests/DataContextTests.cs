@@ -26,6 +26,7 @@ namespace PoolTournament2.Tests
         /// The schema script creates each mapped table with each mapped column, in the SQL type
         /// LINQ to SQL reads for the member's C# type, IDENTITY exactly where the mapping says
         /// IsDbGenerated, and NULL wherever the mapping lets the program write null (keys aside).
+        /// A member that the mapping lets be null has a type that can hold the null it reads.
         /// </summary>
         [Fact]
         public void SchemaScriptDefinesEveryMappedColumn()
@@ -53,6 +54,7 @@ namespace PoolTournament2.Tests
                         string name = metaType.Table.TableName + "." + member.MappedName;
                         Assert.True(columns[metaType.Table.TableName].TryGetValue(member.MappedName, out var column), name);
                         Assert.True(sqlTypes.TryGetValue(Nullable.GetUnderlyingType(member.Type) ?? member.Type, out string sqlType), name + ": no SQL type for " + member.Type);
+                        Assert.True(!member.CanBeNull || !member.Type.IsValueType || Nullable.GetUnderlyingType(member.Type) != null, name + " can be null, but " + member.Type.Name + " cannot hold it");
                         Assert.True(column.Type == sqlType, name + " must be " + sqlType + ", not " + column.Type);
                         Assert.True(column.Identity == member.IsDbGenerated, name + (member.IsDbGenerated ? " must be IDENTITY" : " must not be IDENTITY"));
                         if (member.CanBeNull && !member.IsPrimaryKey)
@@ -101,7 +103,7 @@ namespace PoolTournament2.Tests
 
                 Func<IEnumerable<MetaDataMember>, string> keys = members => string.Join(",", members.Select(a => a.Name));
                 Func<Type, Type> element = type => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(EntitySet<>) ? type.GetGenericArguments()[0] : type;
-                foreach (var metaType in MappedTypes(context).Where(a => a.Type != typeof(Boundary) && a.Type != typeof(BoundaryType)))
+                foreach (var metaType in MappedTypes(context))
                 {
                     foreach (var association in metaType.Associations)
                     {

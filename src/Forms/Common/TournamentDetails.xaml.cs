@@ -445,8 +445,8 @@ namespace PoolTournament2.Forms.Common
 
         /// <summary>
         /// Returns false and shows lblError, or switches to a tab, whenever the dialog should stay
-        /// open. The checks run in order: name, system, season, serie, discipline, then the prompts
-        /// for empty lists.
+        /// open. The checks run in order: name, system, season, serie, discipline, dates, then the
+        /// prompts for empty lists.
         /// </summary>
         private bool Save()
         {
@@ -516,6 +516,14 @@ namespace PoolTournament2.Forms.Common
             {
                 cmbDiscipline.Focus();
                 lblError.Content = PoolTournament2.Classes.Session.GetString("ST0000223");
+                lblError.Visibility = Visibility.Visible;
+                return false;
+            }
+
+            if (dtpFrom.SelectedDate == null || dtpTo.SelectedDate == null)
+            {
+                (dtpFrom.SelectedDate == null ? dtpFrom : dtpTo).Focus();
+                lblError.Content = PoolTournament2.Classes.Session.GetString("ST0000507");
                 lblError.Visibility = Visibility.Visible;
                 return false;
             }

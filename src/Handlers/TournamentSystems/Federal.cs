@@ -4,6 +4,7 @@ namespace PoolTournament2.Handlers.TournamentSystems
 	using PoolTournament2.Classes.Objects;
 	using PoolTournament2.Controls;
 	using PoolTournament2.Data;
+	using MahApps.Metro.Controls.Dialogs;
 	using System;
 	using System.Collections.Generic;
 	using System.Data.Linq;
@@ -335,8 +336,9 @@ namespace PoolTournament2.Handlers.TournamentSystems
 
 					this.RefreshFederalListControls(Context, Tournament, ListCanvas);
 				}
-				catch
+				catch (Exception ex)
 				{
+					BoundWindow.ShowMessageAsync("PoolTournament v2.0", Session.GetString("ST0000261") + ": " + ex.Message);
 				}
 			}
 		}
